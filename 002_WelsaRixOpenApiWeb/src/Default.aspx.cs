@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using WelsaRix.OpenApi.CommonLib;
+using WelsaRix.OpenApi.Web.AppCode;
+using System.Drawing;
+
+namespace WelsaRix.OpenApi.Web
+{
+    public partial class Default : Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            LabelError.Text = string.Empty;
+            FxObject fxObj = Session["faxObj"] as FxObject;
+            if (!IsPostBack)
+            {
+                this.TextBoxSenderName.Text = (string)Session["SenderName"];
+                this.TextBoxSenderCompany.Text = (string)Session["SenderCompany"];
+                this.TextBoxFaxNumber.Text = fxObj.MessageFaxNumber;
+                this.TextBoxRecpName.Text = fxObj.MessageRecpName;
+                this.TextBoxRecpComp.Text = fxObj.MessageRecpCompany;
+                this.TextBoxSubject.Text = fxObj.MessageSubject;
+                this.TextBoxNote.Text = fxObj.MessageNote;
+                this.CheckBoxHold.Checked = fxObj.IsOnHold;
+                this.DropDownListPriority.SelectedValue = fxObj.Priority.ToString();
+                if ((Session["Recipients"] as List<FxRecipient>).Count > 0)
+                {
+                    this.LabelRecipient.Text = "Recipients (" + (Session["Recipients"] as List<FxRecipient>).Count.ToString() + ")";
+                }
+            }
+        }
+
+        protected void ImgButtonFaxOptions_Click(object sender, ImageClickEventArgs e)
+        {
+            SavePageInfo();
+            string redirectUrl = string.Format("fxFaxOption.aspx");
+            Response.Redirect(redirectUrl);
+        }
+
+        protected void ImgButtonCoverPages_Click(object sender, ImageClickEventArgs e)
+        {
+            SavePageInfo();
+            string redirectUrl = string.Format("fxCoverPage.aspx");
+            Response.Redirect(redirectUrl);
+        }
+
+        protected void ImgButtonAddRecp_Click(object sender, ImageClickEventArgs e)
+        {
+            SavePageInfo();
+            string redirectUrl = string.Format("fxAddressBook.aspx");
+            Response.Redirect(redirectUrl);
+        }
+
+        protected void ButtonContinue_Click(object sender, EventArgs e)
+        {
+            List<FxRecipient> fxRecps = Session["Recipients"] as List<FxRecipient>;
+            SavePageInfo();
+            if (!string.IsNullOrEmpty(this.TextBoxFaxNumber.Text.Trim()))
+            {
+                fxRecps.Add(new FxRecipient(this.TextBoxRecpName.Text.Trim(),
+                                      this.TextBoxRecpComp.Text.Trim(),
+                                      this.TextBoxFaxNumber.Text.Trim(),
+                                      string.Empty, string.Empty, true));
+                Session["Recipients"] = fxRecps;
+            }
+
+            if (fxRecps.Count > 0)
+            {
+                List<AttachDoc> attachDocs = Session["AttachDocs"] as List<AttachDoc>;
+
+                if (Session["SelectedCP"] != null)
+                {
+                    attachDocs.Add(Session["SelectedCP"] as AttachDoc);
+                    Session["AttachDocs"] = attachDocs;
+                }
+
+                Response.Redirect("fxScanSettings.aspx", false);
+            }
+            else
+            {
+                this.LabelError.ForeColor = Color.Red;
+                this.LabelError.Text = "Please enter fax number or select recipient(s) from Address Book";
+            }
+        }
+
+        protected void ButtonExit_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                ScanBrowserService.Instance.ScanJobEnd(this.Request.UserHostAddress, (string)Session["SessionID"], (int)Session["ScanAppNo"]);
+
+                // Clear all of the session
+                Session.RemoveAll();
+
+                // Log out from the form authentication
+                System.Web.Security.FormsAuthentication.SignOut();
+
+            }
+            catch (Exception ex)
+            {
+                this.LabelError.Text = ex.Message;
+            }
+        }
+
+        protected void SavePageInfo()
+        {
+            FxObject fxObj = Session["faxObj"] as FxObject;
+            fxObj.IsOnHold = CheckBoxHold.Checked;
+            if (!string.IsNullOrEmpty(this.TextBoxNote.Text))
+            {
+                fxObj.MessageNote = this.TextBoxNote.Text;
+            }
+            if (!string.IsNullOrEmpty(this.TextBoxSubject.Text))
+            {
+                fxObj.MessageSubject = this.TextBoxSubject.Text.Trim();
+            }
+            if (!string.IsNullOrEmpty(this.TextBoxFaxNumber.Text))
+            {
+                fxObj.MessageFaxNumber = this.TextBoxFaxNumber.Text.Trim();
+            }
+            if (!string.IsNullOrEmpty(this.TextBoxRecpName.Text))
+            {
+                fxObj.MessageRecpName = this.TextBoxRecpName.Text.Trim();
+            }
+            if (!string.IsNullOrEmpty(this.TextBoxRecpComp.Text))
+            {
+                fxObj.MessageRecpCompany = this.TextBoxRecpComp.Text.Trim();
+            }
+            fxObj.Priority = Convert.ToInt32(this.DropDownListPriority.SelectedItem.Value);
+            Session["faxObj"] = fxObj;
+            Session["SenderName"] = this.TextBoxSenderName.Text.Trim();
+            Session["SenderCompany"] = this.TextBoxSenderCompany.Text.Trim();
+        }
+    }
+}
