@@ -2,6 +2,8 @@ using System;
 
 namespace WelsaRix.OpenApi.CommonLib
 {
+    public delegate void MFPPowerChangedNotifyEventHandler(object sender, MfpPowerChangedNotifyEventArgs e);
+
     /// <summary>
     /// Carries a power status change and the IP address of the device it came from.
     /// </summary>

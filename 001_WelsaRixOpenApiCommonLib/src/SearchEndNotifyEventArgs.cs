@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 namespace WelsaRix.OpenApi.CommonLib
 {
+    public delegate void SearchEndNotifyEventHandler(object sender, SearchEndNotifyEventArgs e);
+
     /// <summary>
     /// Hands the list found by a device search to event handlers; the list is held by reference,
     /// not copied.

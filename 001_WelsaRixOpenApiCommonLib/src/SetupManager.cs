@@ -1750,7 +1750,7 @@ namespace WelsaRix.OpenApi.CommonLib
             MfpPowerChangedNotifyEventArgs mfpPowerStatus = new MfpPowerChangedNotifyEventArgs();
             mfpPowerStatus.PowerStatus = true;
             mfpPowerStatus.IPAddress = e.SearchDeviceInfo.IPAddress;
-            this.MfpPowerStausChangedNotify(this, mfpPowerStatus);
+            this.MfpPowerStausChangedNotify?.Invoke(this, mfpPowerStatus);
         }
 
         /// <summary>
@@ -1763,7 +1763,7 @@ namespace WelsaRix.OpenApi.CommonLib
             MfpPowerChangedNotifyEventArgs mfpPowerStatus = new MfpPowerChangedNotifyEventArgs();
             mfpPowerStatus.PowerStatus = false;
             mfpPowerStatus.IPAddress = e.SearchDeviceInfo.IPAddress;
-            this.MfpPowerStausChangedNotify(this, mfpPowerStatus);
+            this.MfpPowerStausChangedNotify?.Invoke(this, mfpPowerStatus);
         }
 
         /// <summary>

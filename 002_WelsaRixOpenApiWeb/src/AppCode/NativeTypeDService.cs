@@ -117,7 +117,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
         /// </summary>
         public void StopService()
         {
-            mScanTypeDServer.StopService();
+            mScanTypeDServer?.StopService();
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
         /// </summary>
         public bool IsServiceStarted()
         {
-            return mScanTypeDServer.IsStarted;
+            return mScanTypeDServer != null && mScanTypeDServer.IsStarted;
         }
 
         #region  Private Method

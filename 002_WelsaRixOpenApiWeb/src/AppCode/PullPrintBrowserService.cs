@@ -43,6 +43,11 @@ namespace WelsaRix.OpenApi.Web.AppCode
         string mMfpNode;
         readonly string mMfpApplicationId;
 
+        PullPrintBrowserService()
+        {
+            CreatePullPrintBrowserServiceManager();
+        }
+
         #region Properties
         public static PullPrintBrowserService Instance
         {

@@ -50,6 +50,11 @@ namespace WelsaRix.OpenApi.Web.AppCode
 
 		private bool mPassive;
 
+		private ScanBrowserService()
+		{
+			this.CreateScanBrowserServiceManager();
+		}
+
 		public static ScanBrowserService Instance
 		{
 			get { return mInstance; }
@@ -65,8 +70,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 
 		private void CreateScanBrowserServiceManager()
 		{
-			// mScanServer is only assigned here. Every member that uses it needs this method to
-			// have run first.
+			// mScanServer is only assigned here, when the singleton is created.
 			this.mScanServer = new ScanBrowserServer();
 			SDKServicePointManager.Log.OutputDirectory = AppDomain.CurrentDomain.BaseDirectory + "Log\\ScanBrowser";
 			// Enum.Parse throws if the SDKLogLevel setting is not an exact member name.
@@ -81,6 +85,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 			this.mScanServer.SessionEnd += this.OnSessionEnd;
 			this.mScanServer.JobStatusNotify += this.OnJobStatusNotify;
 			this.mScanServer.JobStartConfirm += this.OnJobStartConfirm;
+			this.mScanServer.ImageTransferSettingRequest += this.OnImageTransferSettingRequest;
 		}
 
 		/// <summary>  
@@ -625,7 +630,8 @@ namespace WelsaRix.OpenApi.Web.AppCode
 						coverpageName,
 						recipients,
 						MessageTracking,
-						MessageEmailNotify
+						MessageEmailNotify,
+						string.Empty // the web application holds no FXC token
 						);
 
 				retValue = "Fax submitted to server for processing.";
@@ -645,7 +651,6 @@ namespace WelsaRix.OpenApi.Web.AppCode
 		/// </summary>
 		public bool IsServiceStarted()
 		{
-			// Reads mScanServer, so this needs CreateScanBrowserServiceManager to have run.
 			return mScanServer.IsStarted;
 		}
 
