@@ -99,21 +99,23 @@ namespace WelsaRix.OpenApi.Tests
             setup.StartListeningCommonEvent();
             try
             {
-                using (var udp = new UdpClient())
-                {
-                    Send(udp, "alive 127.0.0.1");
-                    Thread.Sleep(500);
-                    string added = File.ReadAllText(log).Substring((int)before);
-                    Assert.Contains("\"eventName\":\"Advertise\"", added);
-                    Assert.DoesNotContain("handlerError", added);
+                Send("alive 127.0.0.1");
+                Thread.Sleep(500);
+                string added = File.ReadAllText(log).Substring((int)before);
+                Assert.Contains("\"eventName\":\"Advertise\"", added);
+                Assert.DoesNotContain("handlerError", added);
 
-                    var events = new List<(string, bool)>();
-                    var got = new ManualResetEventSlim();
-                    setup.MfpPowerStausChangedNotify = (s, e) => { events.Add((e.IPAddress, e.PowerStatus)); got.Set(); };
-                    Send(udp, "byebye 127.0.0.1");
-                    Assert.True(got.Wait(5000));
-                    Assert.Equal(new[] { ("127.0.0.1", false) }, events);
+                var events = new List<(string, bool)>();
+                var got = new ManualResetEventSlim();
+                setup.MfpPowerStausChangedNotify = (s, e) => { events.Add((e.IPAddress, e.PowerStatus)); got.Set(); };
+                // Other listeners in this process may share the port; each new sender port can
+                // reach another one, so a few tries reach this manager.
+                for (int i = 0; i < 20 && !got.IsSet; i++)
+                {
+                    Send("byebye 127.0.0.1");
+                    got.Wait(250);
                 }
+                Assert.Equal(("127.0.0.1", false), events[0]);
             }
             finally
             {
@@ -121,10 +123,10 @@ namespace WelsaRix.OpenApi.Tests
             }
         }
 
-        private static void Send(UdpClient udp, string text)
+        private static void Send(string text)
         {
             byte[] data = Encoding.ASCII.GetBytes(text);
-            udp.Send(data, data.Length, "127.0.0.1", 1900);
+            using (var udp = new UdpClient()) udp.Send(data, data.Length, "127.0.0.1", 1900);
         }
     }
 }
