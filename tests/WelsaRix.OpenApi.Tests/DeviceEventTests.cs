@@ -145,5 +145,20 @@ namespace WelsaRix.OpenApi.Tests
             Assert.Equal("Monochrome", (string)defaults["request"]["PrintSetting"]["Color"]["Value"]);
             Assert.Equal("Duplex", (string)defaults["request"]["PrintSetting"]["Duplex"]["Value"]);
         }
+
+        [Fact]
+        public void NativeTypeD_AddressBookSearchListsTheUsersDomainAndVisibleContacts()
+        {
+            StartAll();
+            object Search(string user, string keyword) => new { SessionID = "D2s", UserName = user, Keyword = keyword, EventSource = new { ScreenID = "CustScr001", ControlID = "FaxNumber" } };
+            var found = Event(typeDPort, "SearchSelectionListItemsRequest", Search("alice", "555-200"));
+            Assert.Equal(new[] { "Dave Private[555-2001]", "Frank Shared[555-2003]", "Grace Domain[555-2004]" },
+                found["Selections"].Select(s => (string)s["Name"]));
+            Assert.Equal(3, (int)found["TotalLength"]);
+            Assert.Equal(new[] { "Erin Private[555-2002]" }, Event(typeDPort, "SearchSelectionListItemsRequest", Search("bob", "private"))["Selections"].Select(s => (string)s["Name"]));
+
+            var none = Event(typeDPort, "SearchSelectionListItemsRequest", Search("alice", "nobody-by-this-name"));
+            Assert.Empty(none["Selections"]);
+        }
     }
 }
