@@ -51,7 +51,7 @@ namespace WelsaRix.OpenApi.Web
         protected void ImgButtonAddRecp_Click(object sender, ImageClickEventArgs e)
         {
             SavePageInfo();
-            string redirectUrl = string.Format("fxAddressBook.aspx");
+            string redirectUrl = string.Format("FxAddressBookType.aspx");
             Response.Redirect(redirectUrl);
         }
 

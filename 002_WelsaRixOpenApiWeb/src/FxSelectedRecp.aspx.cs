@@ -24,7 +24,7 @@ namespace WelsaRix.OpenApi.Web
 
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            Response.Redirect("/OAPI/fxAddressBook.aspx");
+            Response.Redirect("/OAPI/FxAddressBookType.aspx");
         }
 
         protected void btnRemove_Click(object sender, EventArgs e)

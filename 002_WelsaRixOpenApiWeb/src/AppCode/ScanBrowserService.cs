@@ -551,7 +551,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 		/// <summary>
 		/// generates and send xml output
 		/// </summary>
-		protected string GenerateXml(
+		public string GenerateXml(
 		string uid,//mfp device ip address
 		List<FxRecipient> recipients,
 		FxObject obj2,

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="OAPIService.asmx.cs" Class="OAPI37.WebServices.OAPIService" %>
