@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 
 namespace WelsaRix.OpenApi.Tests
 {
@@ -36,8 +35,8 @@ namespace WelsaRix.OpenApi.Tests
             foreach (var kv in set ?? new Dictionary<string, string>()) fields[kv.Key] = kv.Value;
             if (image) { fields[button + ".x"] = "5"; fields[button + ".y"] = "5"; }
             else fields[button] = Regex.Match(Html, "name=\"" + Regex.Escape(button) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
-            string action = HttpUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-            string body = string.Join("&", fields.Where(f => f.Value != null).Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value)));
+            string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
+            string body = string.Join("&", fields.Where(f => f.Value != null).Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)));
             return Send(new Uri(Url, action), body);
         }
 
@@ -53,7 +52,7 @@ namespace WelsaRix.OpenApi.Tests
                 fields[name] = Attr(tag, "value") ?? (type == "checkbox" ? "on" : "");
             }
             foreach (Match m in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>([^<]*)</textarea>"))
-                fields[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
+                fields[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
             foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
             {
                 var selected = Regex.Match(m.Groups[2].Value, "<option[^>]*selected[^>]*value=\"([^\"]*)\"|<option[^>]*value=\"([^\"]*)\"[^>]*selected");
@@ -69,7 +68,7 @@ namespace WelsaRix.OpenApi.Tests
         private static string Attr(string tag, string name)
         {
             var m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
-            return m.Success ? HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
         }
 
         private PanelBrowser Send(Uri url, string body)

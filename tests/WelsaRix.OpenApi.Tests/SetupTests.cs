@@ -99,17 +99,21 @@ namespace WelsaRix.OpenApi.Tests
             setup.StartListeningCommonEvent();
             try
             {
-                Send("alive 127.0.0.1");
-                Thread.Sleep(500);
-                string added = File.ReadAllText(log).Substring((int)before);
+                // Other listeners (this process's, the site's) may share the port; each new sender
+                // port can reach another one, so a few tries reach this manager.
+                string added = "";
+                for (int i = 0; i < 20 && !added.Contains("\"eventName\":\"Advertise\""); i++)
+                {
+                    Send("alive 127.0.0.1");
+                    Thread.Sleep(250);
+                    added = File.ReadAllText(log).Substring((int)before);
+                }
                 Assert.Contains("\"eventName\":\"Advertise\"", added);
                 Assert.DoesNotContain("handlerError", added);
 
                 var events = new List<(string, bool)>();
                 var got = new ManualResetEventSlim();
                 setup.MfpPowerStausChangedNotify = (s, e) => { events.Add((e.IPAddress, e.PowerStatus)); got.Set(); };
-                // Other listeners in this process may share the port; each new sender port can
-                // reach another one, so a few tries reach this manager.
                 for (int i = 0; i < 20 && !got.IsSet; i++)
                 {
                     Send("byebye 127.0.0.1");
