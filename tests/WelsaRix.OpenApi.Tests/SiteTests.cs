@@ -17,6 +17,7 @@ namespace WelsaRix.OpenApi.Tests
     {
         private const string Service = PanelBrowser.Site + "OAPI37/WebServices/OAPIService.asmx/";
         private const string FaxDir = "/tmp/welsarix/fax";
+        private const string FtpAndSsl = "&ftpAddress=127.0.0.1&ftpPort=21&ftpDirectory=%2F&ftpUsername=u&ftpPassword=p&useAnonymous=true&useProxy=false&usePassive=true&useSsl=false";
         private static readonly string SiteLog = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../002_WelsaRixOpenApiWeb/src/Log"));
         private readonly string session = "W" + Guid.NewGuid().ToString("N").Substring(0, 10);
         private readonly int scanPort = TestConfig.FreePort();
@@ -39,7 +40,7 @@ namespace WelsaRix.OpenApi.Tests
         private void DeviceBeginsSession()
         {
             string started = TestConfig.Post(Service + "StartScanBrowserService", "scanBrowserPort=" + scanPort
-                + "&ftpAddress=127.0.0.1&ftpPort=21&ftpDirectory=%2F&ftpUsername=u&ftpPassword=p&useAnonymous=true&useProxy=false&usePassive=true&useSsl=false",
+                + FtpAndSsl,
                 "application/x-www-form-urlencoded").Body;
             Assert.Contains("started to listen the port " + scanPort, started);
             Assert.Equal(200, TestConfig.Post("http://127.0.0.1:" + scanPort + "/SessionBegin", "{\"SessionID\":\"" + session + "\",\"ApplicationNo\":1}").Status);
@@ -178,7 +179,7 @@ namespace WelsaRix.OpenApi.Tests
         {
             int pull = TestConfig.FreePort(), typeD = TestConfig.FreePort();
             var started = Strings(TestConfig.Post(Service + "StartAllService", "scanBrowserPort=" + scanPort + "&pullPrintPort=" + pull + "&nativeTypeDPort=" + typeD
-                + "&ftpAddress=127.0.0.1&ftpPort=21&ftpDirectory=%2F&ftpUsername=u&ftpPassword=p&useAnonymous=true&useProxy=false&usePassive=true&useSsl=false",
+                + FtpAndSsl,
                 "application/x-www-form-urlencoded").Body);
             Assert.All(started, s => Assert.Contains("started to listen the port", s));
             Assert.Equal(new[] { "ServiceRunning", "ServiceRunning", "ServiceRunning" }, Strings(TestConfig.Post(Service + "CheckAllStatus", "", "application/x-www-form-urlencoded").Body));
