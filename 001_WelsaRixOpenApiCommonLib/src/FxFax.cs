@@ -298,12 +298,12 @@ namespace WelsaRix.OpenApi.CommonLib
             }
 
             // A null encoding makes the writer use UTF-8 with no explicit encoding declaration.
-            System.Xml.XmlTextWriter xtwWriter = new System.Xml.XmlTextWriter(path, null);
-            xtwWriter.Formatting = System.Xml.Formatting.Indented;
-            display.Save(xtwWriter);
-            xtwWriter.Flush();
-            // Not reached if Save throws, so the file handle stays open until collected.
-            xtwWriter.Dispose();
+            using (System.Xml.XmlTextWriter xtwWriter = new System.Xml.XmlTextWriter(path, null))
+            {
+                xtwWriter.Formatting = System.Xml.Formatting.Indented;
+                display.Save(xtwWriter);
+                xtwWriter.Flush();
+            }
         }
     }
 }

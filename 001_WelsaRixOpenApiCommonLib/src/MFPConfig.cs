@@ -62,7 +62,7 @@ namespace WelsaRix.OpenApi.CommonLib
         public int OpenAPIVersionMinor = 0;
         
         /// <summary>
-        /// 浮點數的分隔符(.或,);浮點數格式說明:System.Single Formatting Options.Convention:x.y。x為整數部分，y為一位小數。
+        /// 浮點數的分隔符(.或,);浮點數格式說明:System.Single Formatting Options.Convention:x.yy。x為整數部分，yy為兩位小數。
         /// </summary>
         private static string m_Separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 
@@ -92,6 +92,8 @@ namespace WelsaRix.OpenApi.CommonLib
             {
                 /// <summary>
                 /// 解析度。例如：1.0; 2.0; 3.1(不能將3.10作為3.1)
+                /// Held as major plus a two-digit minor: 3.1 is 3.01 and 3.10 is 3.10, so 3.10 sorts
+                /// above 3.9.
                 /// </summary>
                 public double Highest;
                 /// <summary>
@@ -115,8 +117,7 @@ namespace WelsaRix.OpenApi.CommonLib
                 /// </summary>
                 public int Minor
                 {
-                    // Example: Highest 3.1 gives Minor 1 and 2.0 gives 0. A double cannot tell 3.1
-                    // from 3.10, so a device minor of 10 comes back as 1.
+                    // Example: Highest 3.01 (version 3.1) gives Minor 1, 3.10 gives 10 and 2.00 gives 0.
                     get
                     {
                         return MFPConfig.GetMinor(this.Highest);
@@ -214,10 +215,10 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    // Major and minor are joined as "major.minor" and parsed with
-                                    // the invariant culture so the dot is always the decimal
-                                    // point, e.g. 3 and 1 give 3.1.
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    // Major and the two-digit minor are joined as "major.minor" and
+                                    // parsed with the invariant culture so the dot is always the
+                                    // decimal point, e.g. 3 and 1 give 3.01, 3 and 10 give 3.10.
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.Scan.List.Count == 0)
                                     {
                                         this.FunctionVersion.Scan.Highest = tmpVar;
@@ -242,7 +243,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.PullPrint.List.Count == 0)
                                     {
                                         this.FunctionVersion.PullPrint.Highest = tmpVar;
@@ -267,7 +268,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.Authentication.List.Count == 0)
                                     {
                                         this.FunctionVersion.Authentication.Highest = tmpVar;
@@ -292,7 +293,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.OtherA.List.Count == 0)
                                     {
                                         this.FunctionVersion.OtherA.Highest = tmpVar;
@@ -317,7 +318,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.Setup.List.Count == 0)
                                     {
                                         this.FunctionVersion.Setup.Highest = tmpVar;
@@ -342,7 +343,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.ScanWithBrowser.List.Count == 0)
                                     {
                                         this.FunctionVersion.ScanWithBrowser.Highest = tmpVar;
@@ -367,7 +368,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.PullPrintWithBrowser.List.Count == 0)
                                     {
                                         this.FunctionVersion.PullPrintWithBrowser.Highest = tmpVar;
@@ -392,7 +393,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.AuthenticationWithBrowser.List.Count == 0)
                                     {
                                         this.FunctionVersion.AuthenticationWithBrowser.Highest = tmpVar;
@@ -417,7 +418,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.BrowserLauncher.List.Count == 0)
                                     {
                                         this.FunctionVersion.BrowserLauncher.Highest = tmpVar;
@@ -442,7 +443,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.ScreenSaver.List.Count == 0)
                                     {
                                         this.FunctionVersion.ScreenSaver.Highest = tmpVar;
@@ -470,7 +471,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.JobManagement.List.Count == 0)
                                     {
                                         this.FunctionVersion.JobManagement.Highest = tmpVar;
@@ -497,7 +498,7 @@ namespace WelsaRix.OpenApi.CommonLib
                             {
                                 try
                                 {
-                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                    double tmpVar = double.Parse(tmpFnInfo.FunctionVersion.Major.ToString() + "." + tmpFnInfo.FunctionVersion.Minor.ToString("00"), System.Globalization.CultureInfo.InvariantCulture);
                                     if (this.FunctionVersion.GeneralBrowser.List.Count == 0)
                                     {
                                         this.FunctionVersion.GeneralBrowser.Highest = tmpVar;
@@ -540,13 +541,9 @@ namespace WelsaRix.OpenApi.CommonLib
                         this.FunctionVersion.Setup.List.Sort();
                         foreach (double val in this.FunctionVersion.Setup.List)
                         {
-                            // The "0.0" format uses the current culture, so the decimal separator
-                            // can be a comma; m_Separator holds that same culture's separator so
-                            // the split finds it. Example: 3.1 formats as "3.1" or "3,1" and
-                            // splits into Major "3" and Minor "1".
-                            string tmpStr = string.Format("{0:0.0}", val); //浮點數格式說明:System.Single Formatting Options.Convention:x.y。x為整數部分，y為一位小數。
-                            fv.Major = tmpStr.Substring(0, tmpStr.IndexOf(m_Separator));
-                            fv.Minor = tmpStr.Substring(tmpStr.IndexOf(m_Separator) + 1);
+                            // Example: 3.01 gives Major "3" and Minor "1", 3.10 gives Minor "10".
+                            fv.Major = GetMajor(val).ToString();
+                            fv.Minor = GetMinor(val).ToString();
                             if (mainControlManager.IsSupportedFunctionVersion(fv))
                             {
                                 this.FunctionVersion.Setup.Highest = val;
@@ -589,8 +586,9 @@ namespace WelsaRix.OpenApi.CommonLib
 
         private static int GetMinor(double val)
         {
-            // Same separator normalisation as GetMajor, so "3,1" and "3.1" both give a minor of 1.
-            string tmpStr = val.ToString();
+            // Same separator normalisation as GetMajor, with two decimals, so "3,01" and "3.01" both
+            // give a minor of 1 and "3.10" gives 10.
+            string tmpStr = val.ToString("0.00");
             if (tmpStr.Contains(m_Separator))
             {
                 tmpStr = tmpStr.Replace(m_Separator, ".");
@@ -602,7 +600,7 @@ namespace WelsaRix.OpenApi.CommonLib
             }
             else
             {
-                // No separator means a whole number, e.g. 2.0 prints as "2", so the minor is 0.
+                // The two-decimal format always has a separator; without one the minor is 0.
                 rel = "0";
             }
             return Int32.Parse(rel);

@@ -104,6 +104,8 @@ namespace WelsaRix.OpenApi.CommonLib
             SDKServicePointManager.Log.LogLevel = SDKLogLevel.Debug;
 
             this.mServiceType = serviceType;
+            this.mServiceVersion = "1.0";
+            this.mSetupVersion = this.SetSetupFunctionVersion(this.mServiceType, this.mServiceVersion);
         }
         #endregion
 
@@ -307,6 +309,10 @@ namespace WelsaRix.OpenApi.CommonLib
                                     {
                                         setup = true;
                                     }
+                                    break;
+
+                                case SetupFunctionVersionType.Auto:
+                                    setup = true;
                                     break;
 
                                 default:

@@ -47,9 +47,9 @@ namespace WelsaRix.OpenApi.Example
             // L4: what the MFP is and which function versions it offers
             var mfp = new MFPConfig { Address = ip };
             mfp.QueryMFP();
-            Console.WriteLine("MFPConfig.QueryMFP: {0} ({1}), MAC {2}, port {3} SSL {4}, Setup {5:0.0} (of {6}), Scan with Browser {7:0.0}",
-                mfp.Model, mfp.DisplayModel, mfp.MACAddress, mfp.Port, mfp.SSL, mfp.FunctionVersion.Setup.Highest,
-                string.Join(" ", mfp.FunctionVersion.Setup.List.Select(v => v.ToString("0.0"))), mfp.FunctionVersion.ScanWithBrowser.Highest);
+            Console.WriteLine("MFPConfig.QueryMFP: {0} ({1}), MAC {2}, port {3} SSL {4}, Setup {5}.{6} (of {7}), Scan with Browser {8}.{9}",
+                mfp.Model, mfp.DisplayModel, mfp.MACAddress, mfp.Port, mfp.SSL, mfp.FunctionVersion.Setup.Major, mfp.FunctionVersion.Setup.Minor,
+                string.Join(" ", mfp.FunctionVersion.Setup.List.Select(v => v.ToString("0.00"))), mfp.FunctionVersion.ScanWithBrowser.Major, mfp.FunctionVersion.ScanWithBrowser.Minor);
 
             // L3: setup operations, as a Scan Browser (4.0) application
             var setup = new SetupManager(ApplicationType.ScanBrowser, "4.0");

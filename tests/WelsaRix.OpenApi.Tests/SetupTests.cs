@@ -24,10 +24,12 @@ namespace WelsaRix.OpenApi.Tests
             Assert.Equal("bizhub C458", mfp.DisplayModel);
             Assert.Equal("00206b123456", mfp.MACAddress);
             Assert.Equal(50003, mfp.Port);
-            Assert.Equal(4.9, mfp.FunctionVersion.Setup.Highest);
-            Assert.Equal(new List<double> { 2.0, 4.0, 4.9 }, mfp.FunctionVersion.Setup.List);
+            Assert.Equal(4.09, mfp.FunctionVersion.Setup.Highest);
+            Assert.Equal(new List<double> { 2.0, 4.0, 4.09 }, mfp.FunctionVersion.Setup.List);
             Assert.Equal(4, mfp.FunctionVersion.ScanWithBrowser.Major);
             Assert.Equal(9, mfp.FunctionVersion.ScanWithBrowser.Minor);
+            // Browser Launcher 1.10 is above 1.9, and keeps its minor of 10.
+            Assert.Equal((1, 10), (mfp.FunctionVersion.BrowserLauncher.Major, mfp.FunctionVersion.BrowserLauncher.Minor));
 
             var remote = new MFPConfig { Address = OtherAddress };
             remote.QueryMFP();
@@ -68,26 +70,26 @@ namespace WelsaRix.OpenApi.Tests
         [Fact]
         public void Search_EndNotificationListsTheDeviceWithItsVersionSupport()
         {
-            var found = new List<(string Ip, string Product, bool Supported)>();
-            var done = new ManualResetEventSlim();
-            var setup = new SetupManager(ApplicationType.ScanBrowser, "4.0");
-            setup.SearchEndNotify = (s, e) =>
+            List<(string Ip, string Product, bool Supported)> Search(SetupManager setup)
             {
-                foreach (var m in e.MfpList) found.Add((m.IPAddress, m.ProductName, m.IsVersionSupported));
-                done.Set();
-            };
-            setup.StartUPnPSearch();
-            Assert.True(done.Wait(10000));
-            Assert.Equal(new[] { ("127.0.0.1", "KONICA MINOLTA bizhub C458", true) }, found);
+                var found = new List<(string, string, bool)>();
+                var done = new ManualResetEventSlim();
+                setup.SearchEndNotify = (s, e) =>
+                {
+                    foreach (var m in e.MfpList) found.Add((m.IPAddress, m.ProductName, m.IsVersionSupported));
+                    done.Set();
+                };
+                setup.StartUPnPSearch();
+                Assert.True(done.Wait(10000));
+                return found;
+            }
+            Assert.Equal(new[] { ("127.0.0.1", "KONICA MINOLTA bizhub C458", true) }, Search(new SetupManager(ApplicationType.ScanBrowser, "4.0")));
 
             // Setup 3.6 is not on the device, so the same device is listed as unsupported.
-            found.Clear();
-            done.Reset();
-            var old = new SetupManager(ApplicationType.Setup, "3.6");
-            old.SearchEndNotify = (s, e) => { foreach (var m in e.MfpList) found.Add((m.IPAddress, m.ProductName, m.IsVersionSupported)); done.Set(); };
-            old.StartUPnPSearch();
-            Assert.True(done.Wait(10000));
-            Assert.False(found[0].Supported);
+            Assert.False(Search(new SetupManager(ApplicationType.Setup, "3.6"))[0].Supported);
+
+            // The authentication browser's manager (service version 1.0) takes any Setup version.
+            Assert.Equal(new[] { ("127.0.0.1", "KONICA MINOLTA bizhub C458", true) }, Search(new SetupManager(ApplicationType.AuthenticationBrowser)));
         }
 
         [Fact]
