@@ -110,26 +110,11 @@ namespace WelsaRix.OpenApi.Web
         {
             FxObject fxObj = Session["faxObj"] as FxObject;
             fxObj.IsOnHold = CheckBoxHold.Checked;
-            if (!string.IsNullOrEmpty(this.TextBoxNote.Text))
-            {
-                fxObj.MessageNote = this.TextBoxNote.Text;
-            }
-            if (!string.IsNullOrEmpty(this.TextBoxSubject.Text))
-            {
-                fxObj.MessageSubject = this.TextBoxSubject.Text.Trim();
-            }
-            if (!string.IsNullOrEmpty(this.TextBoxFaxNumber.Text))
-            {
-                fxObj.MessageFaxNumber = this.TextBoxFaxNumber.Text.Trim();
-            }
-            if (!string.IsNullOrEmpty(this.TextBoxRecpName.Text))
-            {
-                fxObj.MessageRecpName = this.TextBoxRecpName.Text.Trim();
-            }
-            if (!string.IsNullOrEmpty(this.TextBoxRecpComp.Text))
-            {
-                fxObj.MessageRecpCompany = this.TextBoxRecpComp.Text.Trim();
-            }
+            fxObj.MessageNote = this.TextBoxNote.Text;
+            fxObj.MessageSubject = this.TextBoxSubject.Text.Trim();
+            fxObj.MessageFaxNumber = this.TextBoxFaxNumber.Text.Trim();
+            fxObj.MessageRecpName = this.TextBoxRecpName.Text.Trim();
+            fxObj.MessageRecpCompany = this.TextBoxRecpComp.Text.Trim();
             fxObj.Priority = Convert.ToInt32(this.DropDownListPriority.SelectedItem.Value);
             Session["faxObj"] = fxObj;
             Session["SenderName"] = this.TextBoxSenderName.Text.Trim();

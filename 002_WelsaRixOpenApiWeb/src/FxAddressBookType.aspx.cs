@@ -170,13 +170,13 @@ public partial class FxAddressBookType : System.Web.UI.Page
     protected void ImgButtonSearch_Click(object sender, ImageClickEventArgs e)
     {
         this.PanelManualEntry.Visible = false;
+        // The grid is reset to the first page before it is bound for a search, and the label below
+        // is written with page 1 to match.
+        this.GridView1.PageIndex = 0;
         this.LoadWelsaRixAddrBook();
         this.DataBindGrid();
         this.RePopulateValues();
         this.RefreshPageNumber();
-        // The grid is reset to the first page after a search, and the label below is written with
-        // page 1 to match.
-        this.GridView1.PageIndex = 0;
 
         string pageCap = "Current Page";
 
@@ -389,11 +389,10 @@ public partial class FxAddressBookType : System.Web.UI.Page
     private void AddManualRecipient()
     {
         // Page.IsValid reflects the validators, such as RfvFax on the fax box. A recipient is
-        // added only when they pass and a recipient list already exists in session; otherwise
-        // nothing is added.
-        if (this.Page.IsValid && Session["Recipients"] != null) // Performs validation
+        // added only when they pass; without a recipient list in session a new one is started.
+        if (this.Page.IsValid) // Performs validation
         {
-            sendRecipients = Session["Recipients"] as List<FxRecipient>;
+            sendRecipients = Session["Recipients"] as List<FxRecipient> ?? sendRecipients;
             FxRecipient rec = new FxRecipient();
             rec.RecipientName = TextBoxRecipientName.Text.Trim();
             rec.RecipientCompany = TextBoxCompanyName.Text.Trim();
@@ -406,11 +405,16 @@ public partial class FxAddressBookType : System.Web.UI.Page
 
             sendRecipients.Add(rec);
             Session["Recipients"] = sendRecipients;
+
+            // Reset the Fields.
+            TextBoxRecipientName.Text = string.Empty;
+            TextBoxCompanyName.Text = string.Empty;
+            TextBoxFax.Text = string.Empty;
         }
 
-        // This refreshes the counter button after an add. An empty list hides it, matching the
-        // rule in Page_Load.
-        if ((Session["Recipients"] as List<FxRecipient>).Count > 0)
+        // This refreshes the counter button after an add. An empty or missing list hides it,
+        // matching the rule in Page_Load.
+        if (Session["Recipients"] != null && (Session["Recipients"] as List<FxRecipient>).Count > 0)
         {
             ButtonViewRecp.Visible = true;
             int counter = (Session["Recipients"] as List<FxRecipient>).Count;
@@ -420,11 +424,6 @@ public partial class FxAddressBookType : System.Web.UI.Page
         {
             ButtonViewRecp.Visible = false;
         }
-
-        // Reset the Fields.
-        TextBoxRecipientName.Text = string.Empty;
-        TextBoxCompanyName.Text = string.Empty;
-        TextBoxFax.Text = string.Empty;
     }
 
     #region Check box select

@@ -62,7 +62,7 @@ namespace WelsaRix.OpenApi.Web
             }
             //// assign revised list to session
             Session["Recipients"] = selRecipients;
-            Response.RedirectPermanent("Default.aspx");
+            Response.Redirect("Default.aspx");
         }
         protected void imgSearch_Click(object sender, ImageClickEventArgs e)
         {

@@ -47,11 +47,11 @@ namespace WelsaRix.OpenApi.Web
             }
 
             //determine if from settings or inbox
-            if (Request.QueryString["ReturnUrl"] != null && Request.QueryString["ReturnUrl"].Contains("default.aspx"))
+            if (Request.QueryString["ReturnUrl"] != null && Request.QueryString["ReturnUrl"].ToLower().Contains("default.aspx"))
             {
                 Session["ScanAppNo"] = ScanBrowserService.Instance.MfpApplicationNo;
             }
-            else if (Request.QueryString["ReturnUrl"] != null && Request.QueryString["ReturnUrl"].Contains("fxinbox.aspx"))
+            else if (Request.QueryString["ReturnUrl"] != null && Request.QueryString["ReturnUrl"].ToLower().Contains("fxinbox.aspx"))
             {
                 Session["PrintAppNo"] = PullPrintBrowserService.Instance.MfpApplicationNo;
             }

@@ -103,6 +103,7 @@ namespace WelsaRix.OpenApi.Tests
         {
             StartAll();
             Event(typeDPort, "SessionBegin", new { SessionID = "D2", ApplicationNo = 3, MfpNode = "node-7" });
+            Event(typeDPort, "SessionBegin", new { SessionID = "D2b", ApplicationNo = 3, MfpNode = "node-9" });
 
             var initial = Event(typeDPort, "InitialPanelScreenRequest", new { SessionID = "D2", UserName = "Public", IsAfterAuthentication = false });
             Assert.Equal("JobTicketScr001", (string)initial["PanelScreen"]["ID"]);
@@ -122,6 +123,8 @@ namespace WelsaRix.OpenApi.Tests
             var auth = Event(typeDPort, "ApplicationAuthenticate", new { SessionID = "D2", UserName = "Public", LoginID = "x" });
             Assert.Equal("30000", (string)auth["UserID"]);
             Assert.True((bool)auth["Result"]);
+            Assert.False((bool)Event(typeDPort, "ApplicationAuthenticate", new { SessionID = "D2", UserName = "alice", LoginID = "alice", Password = "wrong" })["Result"]);
+            Assert.True((bool)Event(typeDPort, "ApplicationAuthenticate", new { SessionID = "D2", UserName = "alice", LoginID = "alice", Password = "alice123" })["Result"]);
         }
 
         [Fact]
@@ -144,6 +147,9 @@ namespace WelsaRix.OpenApi.Tests
             Assert.Equal(1, (int)defaults["request"]["PrintSetting"]["Copies"]);
             Assert.Equal("Monochrome", (string)defaults["request"]["PrintSetting"]["Color"]["Value"]);
             Assert.Equal("Duplex", (string)defaults["request"]["PrintSetting"]["Duplex"]["Value"]);
+
+            // No page of this version stores a file to send; the device's JobStart is still answered.
+            Assert.True((bool)Event(pullPort, "JobStart", new { SessionID = "D3b", UserID = "alice", PjlCommands = "" })["Result"]);
         }
 
         [Fact]

@@ -20,6 +20,8 @@ namespace WelsaRix.OpenApi.Tests
 
         public string Html { get; private set; }
         public Uri Url { get; private set; }
+        /// <summary>The status of the redirect that led to this page (0 when none did).</summary>
+        public int Redirect { get; private set; }
 
         public PanelBrowser(string sessionId)
         {
@@ -62,6 +64,13 @@ namespace WelsaRix.OpenApi.Tests
             return fields;
         }
 
+        /// <summary>Drops the session cookie, as when the site's session has expired; the sign-in stays.</summary>
+        public PanelBrowser LoseSession()
+        {
+            foreach (Cookie c in cookies.GetCookies(new Uri(Site))) if (c.Name == "ASP.NET_SessionId") c.Expired = true;
+            return this;
+        }
+
         /// <summary>The value of the input with that id.</summary>
         public string Value(string id) => Attr(Regex.Match(Html, "<input[^>]*id=\"" + id + "\"[^>]*>").Value, "value");
 
@@ -77,6 +86,7 @@ namespace WelsaRix.OpenApi.Tests
             req.CookieContainer = cookies;
             req.UserAgent = userAgent;
             req.Timeout = 60000;
+            req.AllowAutoRedirect = false;
             if (body != null)
             {
                 req.Method = "POST";
@@ -92,7 +102,13 @@ namespace WelsaRix.OpenApi.Tests
             {
                 Html = r.ReadToEnd();
                 Url = resp.ResponseUri;
-                if (resp.StatusCode != HttpStatusCode.OK) throw new Exception(url + " answered " + (int)resp.StatusCode + ": " + Html);
+                Redirect = 0;
+                if ((int)resp.StatusCode / 100 == 3)
+                {
+                    Send(new Uri(url, resp.Headers["Location"]), null);
+                    Redirect = (int)resp.StatusCode;
+                }
+                else if (resp.StatusCode != HttpStatusCode.OK) throw new Exception(url + " answered " + (int)resp.StatusCode + ": " + Html);
             }
             return this;
         }

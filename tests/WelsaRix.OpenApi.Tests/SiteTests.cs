@@ -33,8 +33,8 @@ namespace WelsaRix.OpenApi.Tests
 
         private static string[] Strings(string xml) => XDocument.Parse(xml).Root.Elements().Select(e => e.Value).ToArray();
 
-        private PanelBrowser SignIn(string password = "alice123") =>
-            new PanelBrowser(session).Get("default.aspx").Post("ButtonSubmit", Set("TextBoxUserName", "alice", "TextBoxPassword", password));
+        private PanelBrowser SignIn(string password = "alice123", string page = "default.aspx") =>
+            new PanelBrowser(session).Get(page).Post("ButtonSubmit", Set("TextBoxUserName", "alice", "TextBoxPassword", password));
 
         /// <summary>The device begins the panel browser's session on the site's Scan Browser listener.</summary>
         private void DeviceBeginsSession()
@@ -72,6 +72,12 @@ namespace WelsaRix.OpenApi.Tests
             var page = SignIn().Post("ButtonContinue");
             Assert.Contains("Please enter fax number or select recipient(s) from Address Book", page.Html);
 
+            // A subject cleared on the way to the address book stays cleared.
+            page.Post("ImgButtonAddRecp", Set("TextBoxSubject", "Draft"), image: true).Post("ButtonBack");
+            Assert.Equal("Draft", page.Value("TextBoxSubject"));
+            page.Post("ImgButtonAddRecp", Set("TextBoxSubject", ""), image: true).Post("ButtonBack");
+            Assert.True(string.IsNullOrEmpty(page.Value("TextBoxSubject")));
+
             page.Post("ButtonContinue", Set("TextBoxFaxNumber", "555-9000", "TextBoxSubject", "Quick"));
             Assert.EndsWith("fxScanSettings.aspx", page.Url.AbsolutePath, StringComparison.OrdinalIgnoreCase);
         }
@@ -99,8 +105,14 @@ namespace WelsaRix.OpenApi.Tests
             string sam = Regex.Match(page.Html, "name=\"([^\"]*chkSelect)\"[^>]*>(?:(?!</tr>).)*555-7002", RegexOptions.Singleline).Groups[1].Value;
             page.Post("btnRemove", Set(sam, "on"));
             Assert.EndsWith("Default.aspx", page.Url.AbsolutePath);
+            Assert.Equal(302, page.Redirect);
             Assert.DoesNotContain("Recipients (", page.Html);
             Assert.DoesNotContain("555-7001", page.Get("FxSelectedRecp.aspx").Html);
+
+            // A session that expired behind the sign-in starts a new list.
+            page = SignIn().LoseSession().Get("FxAddressBookType.aspx").Post("ImgButtonManualEntry", image: true)
+                .Post("ButtonAddManualRecipient", Set("TextBoxFax", "555-7003"));
+            Assert.Contains("Recipient (1)", page.Html);
         }
 
         [Fact]
@@ -110,7 +122,7 @@ namespace WelsaRix.OpenApi.Tests
             Assert.Contains("Unable to start scan job", refused.Html);
 
             DeviceBeginsSession();
-            var page = SignIn().Post("ButtonContinue", Set("TextBoxFaxNumber", "555-9000"))
+            var page = SignIn(page: "Default.aspx").Post("ButtonContinue", Set("TextBoxFaxNumber", "555-9000"))
                 .Post("btnStart", Set("Sides", "rbtnDuplex"), image: true);
             Assert.EndsWith("FxFaxOut.aspx", page.Url.AbsolutePath);
             var job = StartJobLogged();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.Reflection;
 using System.Configuration;
 using System.IO;
@@ -29,7 +30,17 @@ namespace WelsaRix.OpenApi.Tests
         public static void SetAppSetting(string key, string value)
         {
             object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            var config = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(system);
+            var configuration = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (configuration == null)
+            {
+                // System.Web's configuration took over (a SOAP call in this process): it keeps one
+                // read-only appSettings collection.
+                var settings = ConfigurationManager.AppSettings;
+                typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(settings, false);
+                settings[key] = value;
+                return;
+            }
+            var config = (Configuration)configuration.GetValue(system);
             config.AppSettings.Settings.Remove(key);
             config.AppSettings.Settings.Add(key, value);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
@@ -26,7 +27,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
         readonly SqlConnection sqlConnection = new SqlConnection(MpWS.gDatabaseConnection);
 
         private int mMfpApplicationNo;
-        private string mMfpNode;
+        private readonly ConcurrentDictionary<string, string> mMfpNodes = new ConcurrentDictionary<string, string>();
 
         private ScanFileType mScanFileType;
         private ScanColorType mScanColorType;
@@ -117,6 +118,11 @@ namespace WelsaRix.OpenApi.Web.AppCode
         /// </summary>
         public void StopService()
         {
+            // the power listener that StartService opened is closed with the service
+            if (IsServiceStarted())
+            {
+                mSetupCommonManager.StopListeningCommonEvent();
+            }
             mScanTypeDServer?.StopService();
         }
 
@@ -174,7 +180,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
             Log.InfoFormat("Application No : {0}", e.Request.ApplicationNo);
 
             mMfpApplicationNo = e.Request.ApplicationNo;
-            mMfpNode = e.Request.MfpNode;
+            mMfpNodes[e.Request.SessionID] = e.Request.MfpNode;
 
             // Reset the settings
             UpdateScanSetting(Settings.Default.FileType, Settings.Default.ColorType, Settings.Default.ResolutionType);
@@ -184,6 +190,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
         {
             Log.Info("ApplicationAuthenticate from " + e.IPAddress);
 
+            bool authenticated = true;
             if (e.Request.UserName == "Public")
             {
                 e.Response.UserName = "Public";
@@ -193,9 +200,12 @@ namespace WelsaRix.OpenApi.Web.AppCode
             {
                 e.Response.UserID = e.Request.LoginID;
                 e.Response.UserName = e.Request.UserName;
+                // The FXC server answers a user id, or 0, 1 or 2 when it refuses (as Login reads it).
+                long userId = new FxApi.wfApi().AuthenticateUser(e.Request.UserName, e.Request.Password);
+                authenticated = userId != 0 && userId != 1 && userId != 2;
             }
 
-            e.Response.Result = true;
+            e.Response.Result = authenticated;
             if (e.Response.Result)
             {
                 Log.Info("Authenticate Success.");
@@ -221,7 +231,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
             if (!e.Request.IsAfterAuthentication)
             {
                 JobTicketScreen internalJobtScreen =
-                    new JobTicketScreen("JobTicketScr001", "Welcome , " + GetMFPUser(e.Request.UserName), true);
+                    new JobTicketScreen("JobTicketScr001", "Welcome , " + GetMFPUser(e.Request.UserName, e.Request.SessionID), true);
                 internalJobtScreen.LinkButton.ID = "MessageScreen";
                 internalJobtScreen.LinkButton.Name = "Help";
                 internalJobtScreen.LinkButton.NextScreenID = "MessageScreen";
@@ -342,6 +352,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
         {
             Log.Info(" SessionEnd from " + e.IPAddress);
             Log.Info("  Session ID:" + e.Report.SessionID);
+            mMfpNodes.TryRemove(e.Report.SessionID, out _);
         }
 
         /// <summary>
@@ -407,7 +418,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
             List<FxRecipient> objRecipList = new List<FxRecipient>();
             if (e.Request.EventSource.ControlID.Equals("FaxNumber"))
             {
-                objRecipList =  LoadWelsaRixAB(GetMFPUser(e.Request.UserName), e.Request.Keyword);
+                objRecipList =  LoadWelsaRixAB(GetMFPUser(e.Request.UserName, e.Request.SessionID), e.Request.Keyword);
 
                 int finalCounter = 0;
                 for (int counter = 0; counter < objRecipList.Count; counter++)
@@ -504,7 +515,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
                     StringControl custcont2 = new StringControl("RecpName", "Recipient Name", "Enter Recipient Name");
                     StringControl fn = new StringControl("UserName", "User Name", "");
                     string strUserName = string.Empty;
-                    strUserName = GetMFPUser(e.Request.UserName);
+                    strUserName = GetMFPUser(e.Request.UserName, e.Request.SessionID);
                     fn.Text = strUserName;
                     fn.EditType = EditType.NotAllowedToEdit;
                     custcont.KeyBoardType = KeyBoardType.DefaultKeyboardOfDevice;
@@ -651,14 +662,15 @@ namespace WelsaRix.OpenApi.Web.AppCode
 
         /// <summary>
         /// Gets the MFP user name.
-        /// If the username passed is Public, it will return IP address of MFP
+        /// If the username passed is Public, it will return the node of the session's MFP
         /// </summary>
         /// <param name="strUserName">Name of the user.</param>
+        /// <param name="sessionID">The session the MFP began.</param>
         /// <returns></returns>
-        private string GetMFPUser(string strUserName)
+        private string GetMFPUser(string strUserName, string sessionID)
         {
             if (strUserName.ToLower() == "public")
-                strUserName = mMfpNode;
+                mMfpNodes.TryGetValue(sessionID, out strUserName);
 
             return strUserName;
         }

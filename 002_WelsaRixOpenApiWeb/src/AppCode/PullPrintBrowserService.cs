@@ -152,10 +152,10 @@ namespace WelsaRix.OpenApi.Web.AppCode
             SendToRawRequest req = new SendToRawRequest();
             req.AppNodeInPullPrint = mMfpNode;
             req.PjlCommands = e.Request.PjlCommands;
-            if (!string.IsNullOrEmpty(e.Request.UserID))
+            if (int.TryParse(e.Request.UserID, out int userID))
             {
-                // Only the first authentication slot is filled, with the numeric form of UserID.
-                req.AuthenticationParameters[0] = Convert.ToInt32(e.Request.UserID);
+                // Only the first authentication slot is filled, when UserID is a number.
+                req.AuthenticationParameters[0] = userID;
             }
             // ToUpper makes "tif" and "pdf" match too. Any other value leaves FileFormat at the
             // request's own default.
@@ -168,12 +168,13 @@ namespace WelsaRix.OpenApi.Web.AppCode
                     req.FileFormat = PrintFileFormat.PDF;
                     break;
             }
-            // Both names come from mFilePath as set by the latest PullPrintStartJob call. FileName
-            // drops the extension, so "C:\fax\doc.pdf" is sent as "doc".
-            req.FileName = Path.GetFileNameWithoutExtension(mFilePath);
-            req.FilePath = Path.GetFullPath(mFilePath);
             try
             {
+                // Both names come from mFilePath as set by the latest PullPrintStartJob call; without
+                // one there is nothing to send. FileName drops the extension, so "C:\fax\doc.pdf"
+                // is sent as "doc".
+                req.FileName = Path.GetFileNameWithoutExtension(mFilePath);
+                req.FilePath = Path.GetFullPath(mFilePath);
                 // Port 9100 is the printer's raw print port; the file bytes go there directly. The
                 // result arrives later in OnSendToRawResultEventHandler, not here.
                 req.Send(e.IPAddress, 9100, OnSendToRawResultEventHandler);
@@ -182,8 +183,8 @@ namespace WelsaRix.OpenApi.Web.AppCode
             {
                 Log.ErrorFormat("[OnJobStart] - {0}", ex.Message);
             }
-            // The device is acknowledged even when Send threw, so a failed raw send shows up only
-            // in the log.
+            // The device is acknowledged even when the request could not be built or sent, so a
+            // failed raw send shows up only in the log.
             e.Response.Result = true;
         }
 
@@ -195,8 +196,8 @@ namespace WelsaRix.OpenApi.Web.AppCode
         {
             Log.InfoFormat("Confirm Start Job Request from {0}", e.IPAddress);
 
-            // The confirmation is acknowledged before the start request is built, so a failure
-            // further down does not change this answer.
+            // The confirmation is acknowledged before the start request is built; a failed send
+            // turns the answer into a refusal.
             e.Response.Result = true;
 
             StartJobRequest req = new StartJobRequest();
@@ -244,6 +245,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
             catch (Exception ex)
             {
                 Log.ErrorFormat("[OnJobStartConfirm] - {0}",ex.Message);
+                e.Response.Result = false;
             }
             Log.Info("End JobStartConfirm job.");
         }
@@ -273,7 +275,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
             if (e.Result)
                 Log.Info("[SendToRaw] - Success");
             else
-                Log.ErrorFormat("[SendToRaw] - {0}", e.Exception.Message);
+                Log.ErrorFormat("[SendToRaw] - {0}", e.Exception?.Message);
                 
             Log.InfoFormat("[SendToRaw] - FileName: {0}", e.SendToRawRequest.FileName);
         }

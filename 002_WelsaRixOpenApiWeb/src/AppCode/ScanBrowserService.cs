@@ -142,8 +142,8 @@ namespace WelsaRix.OpenApi.Web.AppCode
 			e.Response.Result = true;
 			Log.InfoFormat("Application No : {0}", e.Request.ApplicationNo);
 			// One field is shared by every device because the service is a singleton. The last
-			// SessionBegin wins, and ScanConfirmJob and OnJobStartConfirm send whatever number it
-			// left.
+			// SessionBegin wins, and ScanConfirmJob sends whatever number it left; OnJobStartConfirm
+			// reads its own session's number from the server.
 			this.mMfpApplicationNo = e.Request.ApplicationNo;
 		}
 
@@ -236,7 +236,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 
 				StartJobRequest request = new StartJobRequest();
 				request.ApplicationID = "FXCSTABrowser";
-				request.ApplicationNo = this.mMfpApplicationNo;
+				request.ApplicationNo = this.mScanServer.GetApplicationSettingInfo(e.Request.SessionID).No;
 				request.SessionID = e.Request.SessionID;
 				request.DisplayPreview = false;
 				Log.DebugFormat("Scan prop: C:{0}|R:{1}|T:{2}|S:{3}",
@@ -311,7 +311,8 @@ namespace WelsaRix.OpenApi.Web.AppCode
 				#endregion
 
 				// Replies asynchronously through OnStartJobResponse. The success log below only
-				// means the request went out, not that the job started.
+				// means the request went out, not that the job started; a failure to build or send
+				// it refuses the confirmation.
 				request.Send(
 						e.IPAddress,
 						500,
@@ -322,6 +323,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 			catch (Exception ex)
 			{
 				Log.ErrorFormat("[JobStartConfirm] - Failure : {0}", ex.Message);
+				e.Response.Result = false;
 			}
 
 		}
@@ -444,8 +446,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 
 				StartJobRequest request
 					= new StartJobRequest();
-				// The caller supplies the application number for this job. Only OnJobStartConfirm
-				// uses the stored one.
+				// The caller supplies the application number for this job.
 				request.ApplicationNo = applicationNo;
 				request.ApplicationID = "FXCSTABrowser";
 				request.SessionID = sessionID;

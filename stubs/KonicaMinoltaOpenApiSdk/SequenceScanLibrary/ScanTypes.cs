@@ -104,6 +104,7 @@ namespace KONICAMINOLTA.OpenAPISDK.SequenceScanLibrary.Facade.DevRequests
     public class ApplicationAuthenticateRequest : DeviceRequest
     {
         public string LoginID { get; set; }
+        public string Password { get; set; }
     }
 
     public class PanelDialogRequest : DeviceRequest
