@@ -32,7 +32,6 @@ namespace WelsaRix.OpenApi.Web
             ArrayList checkedItems = new ArrayList(); 
             if (Session["CHECKED_ITEMS"] != null)
                 checkedItems = Session["CHECKED_ITEMS"] as ArrayList; 
-            List<string> removeItems = SelectedContactItem; 
             List<FxRecipient> recpFinal = Session["Recipients"] as List<FxRecipient>; 
             selRecipients = new List<FxRecipient>(); 
             foreach (GridViewRow gvrow in GridView1.Rows)
@@ -52,12 +51,12 @@ namespace WelsaRix.OpenApi.Web
                     RemoveRowContact(email.ToString());
                 }
             }
-            //// remove email ad from list
-            foreach (FxRecipient s in recpFinal)
+            //// remove the checked rows from list (typed recipients share one AddressID, so by row)
+            for (int i = 0; i < recpFinal.Count; i++)
             {
-                if (!removeItems.Contains(s.AddressID))
+                if (!SelectedContactIndex.Contains(i))
                 {
-                    selRecipients.Add(s);
+                    selRecipients.Add(recpFinal[i]);
                 }
             }
             //// assign revised list to session

@@ -99,15 +99,15 @@ namespace WelsaRix.OpenApi.Tests
             page.Post("ButtonViewRecp").Post("btnRemove");
             Assert.Contains("Recipients (2)", page.Html);
 
-            // Entries are removed by AddressID, and hand-typed ones all carry "0": the last row's
-            // box decides for all of them.
+            // Hand-typed entries all carry AddressID "0": only the checked row goes.
             page.Get("FxSelectedRecp.aspx");
             string sam = Regex.Match(page.Html, "name=\"([^\"]*chkSelect)\"[^>]*>(?:(?!</tr>).)*555-7002", RegexOptions.Singleline).Groups[1].Value;
             page.Post("btnRemove", Set(sam, "on"));
             Assert.EndsWith("Default.aspx", page.Url.AbsolutePath);
             Assert.Equal(302, page.Redirect);
-            Assert.DoesNotContain("Recipients (", page.Html);
-            Assert.DoesNotContain("555-7001", page.Get("FxSelectedRecp.aspx").Html);
+            Assert.Contains("Recipients (1)", page.Html);
+            Assert.DoesNotContain("555-7002", page.Get("FxSelectedRecp.aspx").Html);
+            Assert.Contains("555-7001", page.Html);
 
             // A session that expired behind the sign-in starts a new list.
             page = SignIn().LoseSession().Get("FxAddressBookType.aspx").Post("ImgButtonManualEntry", image: true)
