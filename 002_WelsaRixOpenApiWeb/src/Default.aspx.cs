@@ -16,6 +16,11 @@ namespace WelsaRix.OpenApi.Web
         {
             LabelError.Text = string.Empty;
             FxObject fxObj = Session["faxObj"] as FxObject;
+            if (fxObj == null)
+            {
+                // The session ended before the sign-in did: signing in again starts a new one.
+                Response.Redirect("Login.aspx?ReturnUrl=" + Server.UrlEncode(Request.Path));
+            }
             if (!IsPostBack)
             {
                 this.TextBoxSenderName.Text = (string)Session["SenderName"];

@@ -37,17 +37,17 @@ namespace WelsaRix.OpenApi.Web
             foreach (GridViewRow gvrow in GridView1.Rows)
             {
                 CheckBox chk = gvrow.FindControl("chkSelect") as CheckBox;
-                IDataItemContainer rowitem = (IDataItemContainer)chk.NamingContainer;
+                int rowIndex = GridView1.PageIndex * GridView1.PageSize + gvrow.RowIndex; // in the whole list (Mono counts DataItemIndex per page)
                 string email = GridView1.DataKeys[gvrow.RowIndex].Value.ToString();
                 if (chk.Checked)
                 {
-                    PersistRowIndex(rowitem.DataItemIndex);
+                    PersistRowIndex(rowIndex);
                     PersistRowContact(email.ToString());
                     checkedItems.Remove(email.ToString());
                 }
                 else
                 {
-                    RemoveRowIndex(rowitem.DataItemIndex);
+                    RemoveRowIndex(rowIndex);
                     RemoveRowContact(email.ToString());
                 }
             }
@@ -71,16 +71,16 @@ namespace WelsaRix.OpenApi.Web
             foreach (GridViewRow gvrow in GridView1.Rows)
             {
                 CheckBox chk = gvrow.FindControl("chkSelect") as CheckBox; 
-                IDataItemContainer rowitem = (IDataItemContainer)chk.NamingContainer; 
+                int rowIndex = GridView1.PageIndex * GridView1.PageSize + gvrow.RowIndex; 
                 string email = GridView1.DataKeys[gvrow.RowIndex].Value.ToString();
                 if (chk.Checked)
                 {
-                    PersistRowIndex(rowitem.DataItemIndex); 
+                    PersistRowIndex(rowIndex); 
                     PersistRowContact(email.ToString());
                 }
                 else
                 {
-                    RemoveRowIndex(rowitem.DataItemIndex); 
+                    RemoveRowIndex(rowIndex); 
                     RemoveRowContact(email.ToString());
                 }
             }
@@ -143,9 +143,9 @@ namespace WelsaRix.OpenApi.Web
             foreach (GridViewRow gvrow in GridView1.Rows)
             {
                 CheckBox chk = gvrow.FindControl("chkSelect") as CheckBox;  
-                IDataItemContainer container = (IDataItemContainer)chk.NamingContainer;
+                int rowIndex = GridView1.PageIndex * GridView1.PageSize + gvrow.RowIndex;
                 if (SelectedContactIndex != null)
-                    if (SelectedContactIndex.Exists(i => i == container.DataItemIndex))
+                    if (SelectedContactIndex.Exists(i => i == rowIndex))
                     {
                         chk.Checked = true;
                     }

@@ -30,13 +30,13 @@ namespace WelsaRix.OpenApi.Tests
 
         public PanelBrowser Get(string page) => Send(new Uri(new Uri(Site), page), null);
 
-        /// <summary>Posts the page's form: its current fields, changed by <paramref name="set"/>, plus the clicked button.</summary>
+        /// <summary>Posts the page's form: its current fields, changed by <paramref name="set"/>, plus the clicked button (if any).</summary>
         public PanelBrowser Post(string button, Dictionary<string, string> set = null, bool image = false)
         {
             var fields = Fields();
             foreach (var kv in set ?? new Dictionary<string, string>()) fields[kv.Key] = kv.Value;
             if (image) { fields[button + ".x"] = "5"; fields[button + ".y"] = "5"; }
-            else fields[button] = Regex.Match(Html, "name=\"" + Regex.Escape(button) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
+            else if (button != null) fields[button] = Regex.Match(Html, "name=\"" + Regex.Escape(button) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
             string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
             string body = string.Join("&", fields.Where(f => f.Value != null).Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)));
             return Send(new Uri(Url, action), body);

@@ -109,10 +109,21 @@ namespace WelsaRix.OpenApi.Tests
             Assert.DoesNotContain("555-7002", page.Get("FxSelectedRecp.aspx").Html);
             Assert.Contains("555-7001", page.Html);
 
-            // A session that expired behind the sign-in starts a new list.
+            // Eleven recipients fill a second page; the row checked there is the one removed.
+            page.Post("btnBack").Post("ImgButtonManualEntry", image: true);
+            for (int i = 2; i <= 11; i++) page.Post("ButtonAddManualRecipient", Set("TextBoxFax", "555-81" + i.ToString("00")));
+            page.Post("ButtonViewRecp").Post(null, Set("__EVENTTARGET", "GridView1", "__EVENTARGUMENT", "Page$2"));
+            string last = Regex.Match(page.Html, "name=\"([^\"]*chkSelect)\"[^>]*>(?:(?!</tr>).)*555-8111", RegexOptions.Singleline).Groups[1].Value;
+            page.Post("btnRemove", Set(last, "on"));
+            Assert.Contains("Recipients (10)", page.Html);
+            Assert.Contains("555-7001", page.Get("FxSelectedRecp.aspx").Html);
+            Assert.DoesNotContain("555-8111", page.Html);
+
+            // A session that expired behind the sign-in starts a new list; compose asks to sign in again.
             page = SignIn().LoseSession().Get("FxAddressBookType.aspx").Post("ImgButtonManualEntry", image: true)
                 .Post("ButtonAddManualRecipient", Set("TextBoxFax", "555-7003"));
             Assert.Contains("Recipient (1)", page.Html);
+            Assert.EndsWith("/OAPI/Login.aspx", page.Post("ButtonBack").Url.AbsolutePath);
         }
 
         [Fact]
