@@ -1,4 +1,4 @@
-using C = Newtonsoft.Json.JsonPropertyAttribute;
+using Newtonsoft.Json;
 
 namespace WelsaRix.OpenApi.CommonLib
 {
@@ -14,49 +14,49 @@ namespace WelsaRix.OpenApi.CommonLib
 
         public class Request
         {
-            [C("username")]
+            [JsonProperty("username")]
             public string Username { get; set; }
 
-            [C("password")]
+            [JsonProperty("password")]
             public string Password { get; set; }
 
-            [C("grant_type")]
+            [JsonProperty("grant_type")]
             public string GrantType { get; set; }
 
-            [C("authID")]
+            [JsonProperty("authID")]
             public string AuthID { get; set; }
 
-            [C("mfpUserID")]
+            [JsonProperty("mfpUserID")]
             public string MfpUserID { get; set; }
         }
 
         public class Response
         {
-            [C("access_token")]
+            [JsonProperty("access_token")]
             public string AccessToken { get; set; }
 
-            [C("token_type")]
+            [JsonProperty("token_type")]
             public string TokenType { get; set; }
 
-            [C("expires_in")]
+            [JsonProperty("expires_in")]
             public int ExpiresIn { get; set; }
 
             /// <summary>
             /// Leading dots in these names must match the JSON keys exactly.
             /// </summary>
-            [C(".persistent")]
+            [JsonProperty(".persistent")]
             public string Persistent { get; set; }
 
-            [C(".issued")]
+            [JsonProperty(".issued")]
             public string Issued { get; set; }
 
-            [C(".expires")]
+            [JsonProperty(".expires")]
             public string Expires { get; set; }
 
             /// <summary>
             /// Set when the server rejects the login; AccessToken is then expected to be empty.
             /// </summary>
-            [C("error")]
+            [JsonProperty("error")]
             public string Error { get; set; }
         }
     }

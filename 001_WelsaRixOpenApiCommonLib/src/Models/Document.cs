@@ -1,16 +1,16 @@
-using C = Newtonsoft.Json.JsonPropertyAttribute;
+using Newtonsoft.Json;
 
 namespace WelsaRix.OpenApi.CommonLib.Models
 {
     public class Document
     {
-        [C("name")]
+        [JsonProperty("name")]
         public string Name { get; set; }
 
-        [C("path")]
+        [JsonProperty("path")]
         public string Path { get; set; }
 
-        [C("isMerge")]
+        [JsonProperty("isMerge")]
         public bool IsMerge { get; set; }
     }
 }

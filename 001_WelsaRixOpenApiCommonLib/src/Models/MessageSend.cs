@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using C = Newtonsoft.Json.JsonPropertyAttribute;
+using Newtonsoft.Json;
 
 namespace WelsaRix.OpenApi.CommonLib.Models.MessageSend
 {
@@ -8,7 +8,7 @@ namespace WelsaRix.OpenApi.CommonLib.Models.MessageSend
     /// </summary>
     public class Request
     {
-        [C("message")]
+        [JsonProperty("message")]
         public InnerRequest Message { get; set; }
     }
 
@@ -17,43 +17,43 @@ namespace WelsaRix.OpenApi.CommonLib.Models.MessageSend
     /// </summary>
     public class InnerRequest
     {
-        [C("senderName")]
+        [JsonProperty("senderName")]
         public string SenderName { get; set; }
 
-        [C("senderCompany")]
+        [JsonProperty("senderCompany")]
         public string SenderCompany { get; set; }
 
-        [C("subject")]
+        [JsonProperty("subject")]
         public string Subject { get; set; }
 
-        [C("note")]
+        [JsonProperty("note")]
         public string Note { get; set; }
 
-        [C("billingCode")]
+        [JsonProperty("billingCode")]
         public string BillingCode { get; set; }
 
-        [C("priority")]
+        [JsonProperty("priority")]
         public int Priority { get; set; }
 
-        [C("scheduleDate")]
+        [JsonProperty("scheduleDate")]
         public string ScheduleDate { get; set; }
 
-        [C("preview")]
+        [JsonProperty("preview")]
         public bool Preview { get; set; }
 
-        [C("notifyOnSuccess")]
+        [JsonProperty("notifyOnSuccess")]
         public bool NotifyOnSuccess { get; set; }
 
-        [C("notifyOnFailure")]
+        [JsonProperty("notifyOnFailure")]
         public bool NotifyOnFailure { get; set; }
 
-        [C("trackings")]
+        [JsonProperty("trackings")]
         public List<TrackingInfo> Trackings { get; set; } = new List<TrackingInfo>();
 
-        [C("recipients")]
+        [JsonProperty("recipients")]
         public List<Recipient> Recipients { get; set; } = new List<Recipient>();
 
-        [C("documents")]
+        [JsonProperty("documents")]
         public List<Document> Documents { get; set; } = new List<Document>();
     }
 
@@ -62,7 +62,7 @@ namespace WelsaRix.OpenApi.CommonLib.Models.MessageSend
     /// </summary>
     public class Response
     {
-        [C("messageID")]
+        [JsonProperty("messageID")]
         public string MessageID { get; set; }
     }
 }

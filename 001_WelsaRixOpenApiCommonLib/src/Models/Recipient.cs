@@ -1,22 +1,22 @@
-using C = Newtonsoft.Json.JsonPropertyAttribute;
+using Newtonsoft.Json;
 
 namespace WelsaRix.OpenApi.CommonLib.Models
 {
     public class Recipient
     {
-        [C("isRawFax")]
+        [JsonProperty("isRawFax")]
         public bool IsRawFax { get; set; }
 
-        [C("address")]
+        [JsonProperty("address")]
         public string Address { get; set; }
 
-        [C("company")]
+        [JsonProperty("company")]
         public string Company { get; set; }
 
-        [C("name")]
+        [JsonProperty("name")]
         public string Name { get; set; }
 
-        [C("notifyAddress")]
+        [JsonProperty("notifyAddress")]
         public string NotifyAddress { get; set; }
     }
 }

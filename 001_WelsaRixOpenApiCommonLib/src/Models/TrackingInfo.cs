@@ -1,13 +1,13 @@
-using C = Newtonsoft.Json.JsonPropertyAttribute;
+using Newtonsoft.Json;
 
 namespace WelsaRix.OpenApi.CommonLib.Models
 {
     public class TrackingInfo
     {
-        [C("label")]
+        [JsonProperty("label")]
         public string Label { get; set; }
 
-        [C("value")]
+        [JsonProperty("value")]
         public string Value { get; set; }
     }
 }
