@@ -171,137 +171,137 @@ namespace WelsaRix.OpenApi.CommonLib
             string note, string billing, int priority, string schedule, bool isOnHold, bool mss,
             bool msf, bool defaultCP, bool defaultNotification, string coverPage, List<FxRecipient> recipients, string tracking, string notifyEmail, string authToken)
         {
-            var display = new System.Xml.XmlDocument();
+            var faxDetails = new System.Xml.XmlDocument();
 
             // Doc TITLE
-            display.LoadXml("<FaxDetails></FaxDetails>");
+            faxDetails.LoadXml("<FaxDetails></FaxDetails>");
 
             //authtoken
-            System.Xml.XmlElement atuh = display.CreateElement("AuthToken");
+            System.Xml.XmlElement authTokenXml = faxDetails.CreateElement("AuthToken");
             // The auth token is written in plain text into the file.
-            atuh.InnerText = authToken;
-            display.DocumentElement.AppendChild(atuh);
+            authTokenXml.InnerText = authToken;
+            faxDetails.DocumentElement.AppendChild(authTokenXml);
 
             //Uid
-            System.Xml.XmlElement uidXml = display.CreateElement("UserID");
+            System.Xml.XmlElement uidXml = faxDetails.CreateElement("UserID");
             uidXml.InnerText = uid;
-            display.DocumentElement.AppendChild(uidXml);
+            faxDetails.DocumentElement.AppendChild(uidXml);
 
             //sendername
-            System.Xml.XmlElement senderNameXml = display.CreateElement("SenderName");
+            System.Xml.XmlElement senderNameXml = faxDetails.CreateElement("SenderName");
             senderNameXml.InnerText = senderName;
-            display.DocumentElement.AppendChild(senderNameXml);
+            faxDetails.DocumentElement.AppendChild(senderNameXml);
 
             //sendercompany
-            System.Xml.XmlElement senderCompanyXml = display.CreateElement("SenderCompany");
+            System.Xml.XmlElement senderCompanyXml = faxDetails.CreateElement("SenderCompany");
             senderCompanyXml.InnerText = senderCompany;
-            display.DocumentElement.AppendChild(senderCompanyXml);
+            faxDetails.DocumentElement.AppendChild(senderCompanyXml);
 
             //subject
-            System.Xml.XmlElement subjectXml = display.CreateElement("Subject");
+            System.Xml.XmlElement subjectXml = faxDetails.CreateElement("Subject");
             subjectXml.InnerText = subject;
-            display.DocumentElement.AppendChild(subjectXml);
+            faxDetails.DocumentElement.AppendChild(subjectXml);
 
             //note
-            System.Xml.XmlElement noteXml = display.CreateElement("Notes");
+            System.Xml.XmlElement noteXml = faxDetails.CreateElement("Notes");
             noteXml.InnerText = note;
-            display.DocumentElement.AppendChild(noteXml);
+            faxDetails.DocumentElement.AppendChild(noteXml);
 
             //tracking
-            System.Xml.XmlElement trackingXml = display.CreateElement("Tracking");
+            System.Xml.XmlElement trackingXml = faxDetails.CreateElement("Tracking");
             trackingXml.InnerText = tracking;
-            display.DocumentElement.AppendChild(trackingXml);
+            faxDetails.DocumentElement.AppendChild(trackingXml);
 
             //billing
-            System.Xml.XmlElement billingXml = display.CreateElement("Billing");
+            System.Xml.XmlElement billingXml = faxDetails.CreateElement("Billing");
             billingXml.InnerText = billing;
-            display.DocumentElement.AppendChild(billingXml);
+            faxDetails.DocumentElement.AppendChild(billingXml);
 
             //priority
-            System.Xml.XmlElement priorityXml = display.CreateElement("Priority");
+            System.Xml.XmlElement priorityXml = faxDetails.CreateElement("Priority");
             // Booleans and priority use ToString, so flags appear as "True" or "False" and
             // priority as a decimal such as "50".
             priorityXml.InnerText = priority.ToString();
-            display.DocumentElement.AppendChild(priorityXml);
+            faxDetails.DocumentElement.AppendChild(priorityXml);
 
             //schedule
-            System.Xml.XmlElement scheduleXml = display.CreateElement("Schedule");
+            System.Xml.XmlElement scheduleXml = faxDetails.CreateElement("Schedule");
             scheduleXml.InnerText = schedule;
-            display.DocumentElement.AppendChild(scheduleXml);
+            faxDetails.DocumentElement.AppendChild(scheduleXml);
 
             //onhold
-            System.Xml.XmlElement onholdXml = display.CreateElement("IsOnHold");
+            System.Xml.XmlElement onholdXml = faxDetails.CreateElement("IsOnHold");
             onholdXml.InnerText = isOnHold.ToString();
-            display.DocumentElement.AppendChild(onholdXml);
+            faxDetails.DocumentElement.AppendChild(onholdXml);
 
             //mss
-            System.Xml.XmlElement mssXml = display.CreateElement("MSS");
+            System.Xml.XmlElement mssXml = faxDetails.CreateElement("MSS");
             mssXml.InnerText = mss.ToString();
-            display.DocumentElement.AppendChild(mssXml);
+            faxDetails.DocumentElement.AppendChild(mssXml);
 
             //msf
-            System.Xml.XmlElement msfXml = display.CreateElement("MSF");
+            System.Xml.XmlElement msfXml = faxDetails.CreateElement("MSF");
             msfXml.InnerText = msf.ToString();
-            display.DocumentElement.AppendChild(msfXml);
+            faxDetails.DocumentElement.AppendChild(msfXml);
 
             //DCP
-            System.Xml.XmlElement dcpXml = display.CreateElement("DefaultCP");
+            System.Xml.XmlElement dcpXml = faxDetails.CreateElement("DefaultCP");
             dcpXml.InnerText = defaultCP.ToString();
-            display.DocumentElement.AppendChild(dcpXml);
+            faxDetails.DocumentElement.AppendChild(dcpXml);
 
             //DEFN
-            System.Xml.XmlElement defaultNo = display.CreateElement("DefaultNotification");
-            defaultNo.InnerText = defaultNotification.ToString();
-            display.DocumentElement.AppendChild(defaultNo);
+            System.Xml.XmlElement defaultNotificationXml = faxDetails.CreateElement("DefaultNotification");
+            defaultNotificationXml.InnerText = defaultNotification.ToString();
+            faxDetails.DocumentElement.AppendChild(defaultNotificationXml);
 
             //Cover Page
-            System.Xml.XmlElement covPage = display.CreateElement("CoverPage");
-            covPage.InnerText = coverPage;
-            display.DocumentElement.AppendChild(covPage);
+            System.Xml.XmlElement coverPageXml = faxDetails.CreateElement("CoverPage");
+            coverPageXml.InnerText = coverPage;
+            faxDetails.DocumentElement.AppendChild(coverPageXml);
 
             //Notify Email
-            System.Xml.XmlElement notEmail = display.CreateElement("NotifyEmail");
-            notEmail.InnerText = notifyEmail;
-            display.DocumentElement.AppendChild(notEmail);
+            System.Xml.XmlElement notifyEmailXml = faxDetails.CreateElement("NotifyEmail");
+            notifyEmailXml.InnerText = notifyEmail;
+            faxDetails.DocumentElement.AppendChild(notifyEmailXml);
 
             // Recipients Root
-            System.Xml.XmlElement recps = display.CreateElement("Recipients");
-            display.DocumentElement.AppendChild(recps);
+            System.Xml.XmlElement recipientsXml = faxDetails.CreateElement("Recipients");
+            faxDetails.DocumentElement.AppendChild(recipientsXml);
             // A null recipients list throws here after the scalar fields are built but before the
             // file is opened.
             for (int i = 0; i < recipients.Count; i++)
             {
                 //Recp
 
-                System.Xml.XmlElement rep = display.CreateElement("Recp");
-                // Finds the single Recipients element by XPath; recps refers to the same node.
-                display.SelectSingleNode("//Recipients").AppendChild(rep);
+                System.Xml.XmlElement recpXml = faxDetails.CreateElement("Recp");
+                // Finds the single Recipients element by XPath; recipientsXml refers to the same node.
+                faxDetails.SelectSingleNode("//Recipients").AppendChild(recpXml);
 
                 //Recipient Name
-                System.Xml.XmlElement recpName = display.CreateElement("RecpName");
+                System.Xml.XmlElement recpName = faxDetails.CreateElement("RecpName");
                 recpName.InnerText = recipients[i].RecipientName;
-                recpName = rep.AppendChild(recpName) as System.Xml.XmlElement;
+                recpXml.AppendChild(recpName);
 
                 //Recipient Company
-                System.Xml.XmlElement recpComp = display.CreateElement("RecpComp");
+                System.Xml.XmlElement recpComp = faxDetails.CreateElement("RecpComp");
                 recpComp.InnerText = recipients[i].RecipientCompany;
-                recpComp = rep.AppendChild(recpComp) as System.Xml.XmlElement;
+                recpXml.AppendChild(recpComp);
 
                 //Recipient Fax
-                System.Xml.XmlElement fax = display.CreateElement("FaxNumber");
+                System.Xml.XmlElement fax = faxDetails.CreateElement("FaxNumber");
                 fax.InnerText = recipients[i].RecipientFax;
-                fax = rep.AppendChild(fax) as System.Xml.XmlElement;
+                recpXml.AppendChild(fax);
 
-                System.Xml.XmlElement isRaw = display.CreateElement("IsRaw");
+                System.Xml.XmlElement isRaw = faxDetails.CreateElement("IsRaw");
                 isRaw.InnerText = recipients[i].IsRaw.ToString();
-                isRaw = rep.AppendChild(isRaw) as System.Xml.XmlElement;
+                recpXml.AppendChild(isRaw);
             }
 
             // A null encoding makes the writer use UTF-8 with no explicit encoding declaration.
             using (System.Xml.XmlTextWriter xtwWriter = new System.Xml.XmlTextWriter(path, null))
             {
                 xtwWriter.Formatting = System.Xml.Formatting.Indented;
-                display.Save(xtwWriter);
+                faxDetails.Save(xtwWriter);
                 xtwWriter.Flush();
             }
         }
