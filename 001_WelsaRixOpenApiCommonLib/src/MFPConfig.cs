@@ -14,7 +14,7 @@ namespace WelsaRix.OpenApi.CommonLib
     {
         #region "宣告..."
         /// <summary>
-        /// MFP IP Addressdress
+        /// MFP IP Address
         /// </summary>
         public string Address;
         /// <summary>

@@ -209,7 +209,7 @@ namespace WelsaRix.OpenApi.CommonLib
                     {
                         #region SetupCheck
 
-                        if (info.Type == 6)
+                        if (info.Type == (byte)ApplicationType.Setup)
                         {
                             switch (this.mSetupVersion)
                             {
@@ -1682,20 +1682,20 @@ namespace WelsaRix.OpenApi.CommonLib
         /// </summary>
         /// <param name="ipAddress">The ip address.</param>
         /// <param name="adminPassword">The admin password.</param>
-        /// <param name="appCofig">The application cofig.</param>
+        /// <param name="appConfig">The application configuration.</param>
         /// <returns></returns>
-        public static bool RebootMFP(string ipAddress, string adminPassword, AppConfig appCofig)
+        public static bool RebootMFP(string ipAddress, string adminPassword, AppConfig appConfig)
         {
             //Generate Setup Reboot request and specify the function version and specify the certification file
             RebootRequest reqReboot = new RebootRequest();
 
-            reqReboot.ClientProtocol.FunctionVersion.Major = appCofig.AppFunctionVersion.Major;
+            reqReboot.ClientProtocol.FunctionVersion.Major = appConfig.AppFunctionVersion.Major;
 
-            reqReboot.ClientProtocol.FunctionVersion.Minor = appCofig.AppFunctionVersion.Minor;
+            reqReboot.ClientProtocol.FunctionVersion.Minor = appConfig.AppFunctionVersion.Minor;
 
             reqReboot.ClientProtocol.SslProtocolType = SslProtocolType.TLSv1;
 
-            reqReboot.ApplicationID = appCofig.ID;
+            reqReboot.ApplicationID = appConfig.ID;
             reqReboot.ApplicationNo = 0;
 
             //Execution request and retrieval response.
