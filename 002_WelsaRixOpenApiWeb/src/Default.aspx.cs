@@ -42,22 +42,19 @@ namespace WelsaRix.OpenApi.Web
         protected void ImgButtonFaxOptions_Click(object sender, ImageClickEventArgs e)
         {
             SavePageInfo();
-            string redirectUrl = string.Format("fxFaxOption.aspx");
-            Response.Redirect(redirectUrl);
+            Response.Redirect("fxFaxOption.aspx");
         }
 
         protected void ImgButtonCoverPages_Click(object sender, ImageClickEventArgs e)
         {
             SavePageInfo();
-            string redirectUrl = string.Format("fxCoverPage.aspx");
-            Response.Redirect(redirectUrl);
+            Response.Redirect("fxCoverPage.aspx");
         }
 
         protected void ImgButtonAddRecp_Click(object sender, ImageClickEventArgs e)
         {
             SavePageInfo();
-            string redirectUrl = string.Format("FxAddressBookType.aspx");
-            Response.Redirect(redirectUrl);
+            Response.Redirect("FxAddressBookType.aspx");
         }
 
         protected void ButtonContinue_Click(object sender, EventArgs e)

@@ -199,8 +199,7 @@ public partial class FxAddressBookType : System.Web.UI.Page
     /// </summary>
     protected void ButtonViewRecp_Click(object sender, EventArgs e)
     {
-        string url = string.Format("FxSelectedRecp.aspx");
-        Response.Redirect(url);
+        Response.Redirect("FxSelectedRecp.aspx");
     }
     #endregion
 
@@ -210,10 +209,9 @@ public partial class FxAddressBookType : System.Web.UI.Page
     /// </summary>
     protected void ButtonBack_Click(object sender, EventArgs e)
     {
-        string url = string.Format("Default.aspx");
         // Passing false lets the page finish its lifecycle instead of ending the response at once,
         // unlike the redirects in ButtonViewRecp_Click and ButtonSave_Click.
-        Response.Redirect(url, false);
+        Response.Redirect("Default.aspx", false);
     }
     #endregion
 
@@ -474,8 +472,7 @@ public partial class FxAddressBookType : System.Web.UI.Page
         }
         else
         {
-            List<FxRecipient> recipients = new List<FxRecipient>();
-            recipients = Session["AB"] as List<FxRecipient>;
+            List<FxRecipient> recipients = Session["AB"] as List<FxRecipient>;
             int cntItem = 0;
             ArrayList checkedItem = new ArrayList();
 
@@ -522,8 +519,7 @@ public partial class FxAddressBookType : System.Web.UI.Page
             }
         }
 
-        String url = string.Format("Default.aspx");
-        Response.Redirect(url);
+        Response.Redirect("Default.aspx");
     }
     #endregion
 

@@ -27,7 +27,6 @@ namespace WelsaRix.OpenApi.Web
             try
             {
                 var duplex = rbtnDuplex.Checked;
-                var simplex = rbtnSimplex.Checked;
 
                 //start scan job from ScanBrowserService
                 var jobTix = ScanBrowserService.Instance.ScanStartJob(

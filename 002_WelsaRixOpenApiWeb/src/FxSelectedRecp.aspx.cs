@@ -38,17 +38,17 @@ namespace WelsaRix.OpenApi.Web
             {
                 CheckBox chk = gvrow.FindControl("chkSelect") as CheckBox;
                 int rowIndex = GridView1.PageIndex * GridView1.PageSize + gvrow.RowIndex; // in the whole list (Mono counts DataItemIndex per page)
-                string email = GridView1.DataKeys[gvrow.RowIndex].Value.ToString();
+                string addressID = GridView1.DataKeys[gvrow.RowIndex].Value.ToString();
                 if (chk.Checked)
                 {
                     PersistRowIndex(rowIndex);
-                    PersistRowContact(email.ToString());
-                    checkedItems.Remove(email.ToString());
+                    PersistRowContact(addressID);
+                    checkedItems.Remove(addressID);
                 }
                 else
                 {
                     RemoveRowIndex(rowIndex);
-                    RemoveRowContact(email.ToString());
+                    RemoveRowContact(addressID);
                 }
             }
             //// remove the checked rows from list (typed recipients share one AddressID, so by row)
@@ -72,16 +72,16 @@ namespace WelsaRix.OpenApi.Web
             {
                 CheckBox chk = gvrow.FindControl("chkSelect") as CheckBox; 
                 int rowIndex = GridView1.PageIndex * GridView1.PageSize + gvrow.RowIndex; 
-                string email = GridView1.DataKeys[gvrow.RowIndex].Value.ToString();
+                string addressID = GridView1.DataKeys[gvrow.RowIndex].Value.ToString();
                 if (chk.Checked)
                 {
                     PersistRowIndex(rowIndex); 
-                    PersistRowContact(email.ToString());
+                    PersistRowContact(addressID);
                 }
                 else
                 {
                     RemoveRowIndex(rowIndex); 
-                    RemoveRowContact(email.ToString());
+                    RemoveRowContact(addressID);
                 }
             }
             GridView1.PageIndex = e.NewPageIndex; 

@@ -26,19 +26,19 @@ namespace WelsaRix.OpenApi.Web
         }
         protected void Page_Load(object sender, EventArgs e)
         {
-            string[] res = Request.Headers["User-Agent"].ToString().ToString().Split(' ');
+            string[] res = Request.Headers["User-Agent"].Split(' ');
 
             string currSessionID = string.Empty;
             foreach (string s in res.Where(s => s.Contains("OAP")))
             {
                 currSessionID = s;
             }
-            string[] resSessioID = currSessionID.Split('=');
+            string[] resSessionID = currSessionID.Split('=');
 
 
             try
             {
-                mSessionID = resSessioID[1].ToString().Substring(0, resSessioID[1].Length - 1);
+                mSessionID = resSessionID[1].Substring(0, resSessionID[1].Length - 1);
                 Session["SessionID"] = mSessionID;
             }
             catch (Exception ex)
