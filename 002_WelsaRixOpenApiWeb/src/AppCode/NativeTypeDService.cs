@@ -276,11 +276,11 @@ namespace WelsaRix.OpenApi.Web.AppCode
                     {
                         case "JobScanTypeD":
                             // Next screen Generate a CustomScreen.
-                            var internalCizScreen = new CustomSettingScreen("CustScr001", "Please Enter Fax Details", false);
+                            var customSettingScreen = new CustomSettingScreen("CustScr001", "Please Enter Fax Details", false);
 
                             e.Response.Validate = false;
                             // Next Screen is specified.
-                            e.Response.PanelScreen = internalCizScreen;
+                            e.Response.PanelScreen = customSettingScreen;
                             break;
                         case "MessageScreen":
                             e.Response.PanelScreen.Message = "WelsaRix Support";
@@ -375,28 +375,27 @@ namespace WelsaRix.OpenApi.Web.AppCode
         {
             Log.Info("JobTicketScreenItemsRequest from " + e.IPAddress);
 
-            string ScreenID = e.Request.ScreenID;
-            switch (ScreenID)
+            switch (e.Request.ScreenID)
             {
                 case "JobTicketScr001":
 
                     // Tiles to create
-                    var jobtscanj = new JobTicket("JobScanTypeD", "WelsaRix");
-                    jobtscanj.CustomSetting = new CustomSettingButton("CustBtn01", "CustBtn01");
-                    jobtscanj.IconNo = 12;
+                    var jobTicket = new JobTicket("JobScanTypeD", "WelsaRix");
+                    jobTicket.CustomSetting = new CustomSettingButton("CustBtn01", "CustBtn01");
+                    jobTicket.IconNo = 12;
 
-                    jobtscanj.CustomSetting.Enabled = true;
-                    jobtscanj.CustomSetting.NextScreenID = "CustScr001";
-                    jobtscanj.CustomSetting.LinkCustomSettingScreen = true;
-                    jobtscanj.ScanSetting.Enabled = true;
-                    jobtscanj.ScanSetting.Color.Default = mScanColorType;
-                    jobtscanj.ScanSetting.Color.AllowEdit = false;
-                    jobtscanj.ScanSetting.FileType.Default = mScanFileType;
-                    jobtscanj.ScanSetting.FileType.AllowEdit = false;
-                    jobtscanj.ScanSetting.Resolution.Default = mResolutionType;
-                    jobtscanj.ScanSetting.Resolution.AllowEdit = false;
+                    jobTicket.CustomSetting.Enabled = true;
+                    jobTicket.CustomSetting.NextScreenID = "CustScr001";
+                    jobTicket.CustomSetting.LinkCustomSettingScreen = true;
+                    jobTicket.ScanSetting.Enabled = true;
+                    jobTicket.ScanSetting.Color.Default = mScanColorType;
+                    jobTicket.ScanSetting.Color.AllowEdit = false;
+                    jobTicket.ScanSetting.FileType.Default = mScanFileType;
+                    jobTicket.ScanSetting.FileType.AllowEdit = false;
+                    jobTicket.ScanSetting.Resolution.Default = mResolutionType;
+                    jobTicket.ScanSetting.Resolution.AllowEdit = false;
 
-                    e.Response.JobTicketObjects.Add(jobtscanj);
+                    e.Response.JobTicketObjects.Add(jobTicket);
                     e.Response.TotalLength = 1;
 
                     break;
@@ -440,7 +439,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 
         private List<FxRecipient> LoadWelsaRixAB(string username, string searchString)
         {
-            string q = @"SELECT xDisplayName, xCompName, xDisplayAddress, xAddressTypeID, xAddressID, C.xContactID AS xContactID
+            string query = @"SELECT xDisplayName, xCompName, xDisplayAddress, xAddressTypeID, xAddressID, C.xContactID AS xContactID
                                     FROM dbo.fxtb_Contacts C
                                     LEFT JOIN fxtb_Contact_Addresses CA on C.xContactID = CA.xContactID
                                     where xIsSelfContact <> 1
@@ -453,14 +452,14 @@ namespace WelsaRix.OpenApi.Web.AppCode
             List<FxRecipient> faxRecipients = new List<FxRecipient>();
             SqlConnection thisConnection = new SqlConnection(sqlConnection.ConnectionString);
 
-            SqlCommand cmdCountRows = new SqlCommand(q, thisConnection);
-            cmdCountRows.Parameters.AddWithValue("@userName", username ?? string.Empty);
-            cmdCountRows.Parameters.AddWithValue("@searchString", searchString.Trim());
+            SqlCommand command = new SqlCommand(query, thisConnection);
+            command.Parameters.AddWithValue("@userName", username ?? string.Empty);
+            command.Parameters.AddWithValue("@searchString", searchString.Trim());
 
             try
             {
                 thisConnection.Open();
-                IDataReader reader = cmdCountRows.ExecuteReader();
+                IDataReader reader = command.ExecuteReader();
                 while (reader.Read())
                 {
                     bool raw = false;
@@ -501,29 +500,26 @@ namespace WelsaRix.OpenApi.Web.AppCode
             Log.InfoFormat("CustomSettingScreenItemRequest from IP:{0}|Mfpnode:{1}|Screenid:{2}|ScreenType:{3}|SessionID:{4}|UN:{5}",
                     e.IPAddress, e.Request.MfpNode, e.Request.ScreenID, e.Request.ScreenType, e.Request.SessionID, e.Request.UserName);
 
-            string ScreenID = e.Request.ScreenID;
-            switch (ScreenID)
+            switch (e.Request.ScreenID)
             {
                 case "CustScr001":
-                    SearchStringControl custcont = new SearchStringControl("FaxNumber", "Fax Number *", "Enter Fax Number *");
-                    custcont.KeyBoardType = KeyBoardType.DefaultKeyboardOfDevice;
-                    custcont.UpdateScreenAfterInput = false;
-                    custcont.ListButton.Name = "Address Book";
-                    custcont.MinLength = 1;
-                    custcont.MaxLength = 60;
+                    SearchStringControl faxNumberControl = new SearchStringControl("FaxNumber", "Fax Number *", "Enter Fax Number *");
+                    faxNumberControl.KeyBoardType = KeyBoardType.DefaultKeyboardOfDevice;
+                    faxNumberControl.UpdateScreenAfterInput = false;
+                    faxNumberControl.ListButton.Name = "Address Book";
+                    faxNumberControl.MinLength = 1;
+                    faxNumberControl.MaxLength = 60;
 
-                    StringControl custcont2 = new StringControl("RecpName", "Recipient Name", "Enter Recipient Name");
-                    StringControl fn = new StringControl("UserName", "User Name", "");
-                    string strUserName = string.Empty;
-                    strUserName = GetMFPUser(e.Request.UserName, e.Request.SessionID);
-                    fn.Text = strUserName;
-                    fn.EditType = EditType.NotAllowedToEdit;
-                    custcont.KeyBoardType = KeyBoardType.DefaultKeyboardOfDevice;
-                    custcont2.KeyBoardType = KeyBoardType.DefaultKeyboardOfDevice;
-                    custcont2.AsteriskDisplayType = AsteriskDisplayType.Mandatory;
-                    e.Response.InputControls.Add(custcont);
-                    e.Response.InputControls.Add(custcont2);
-                    e.Response.InputControls.Add(fn);
+                    StringControl recipientNameControl = new StringControl("RecpName", "Recipient Name", "Enter Recipient Name");
+                    StringControl userNameControl = new StringControl("UserName", "User Name", "");
+                    userNameControl.Text = GetMFPUser(e.Request.UserName, e.Request.SessionID);
+                    userNameControl.EditType = EditType.NotAllowedToEdit;
+                    faxNumberControl.KeyBoardType = KeyBoardType.DefaultKeyboardOfDevice;
+                    recipientNameControl.KeyBoardType = KeyBoardType.DefaultKeyboardOfDevice;
+                    recipientNameControl.AsteriskDisplayType = AsteriskDisplayType.Mandatory;
+                    e.Response.InputControls.Add(faxNumberControl);
+                    e.Response.InputControls.Add(recipientNameControl);
+                    e.Response.InputControls.Add(userNameControl);
 
                     break;
             }
@@ -649,9 +645,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
         {
             Log.Info("DialogContentsRequest Event from " + e.IPAddress);
 
-            var collection = new PanelDialogButtonCollection();
             var btn = new PanelDialogButton("OK", "OK");
-            collection.Add(btn);
             e.Response.Text = "Notification :  \n\n Your fax is currently being processed.";
             e.Response.Buttons.Add(btn);
 
