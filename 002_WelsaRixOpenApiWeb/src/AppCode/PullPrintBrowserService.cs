@@ -654,7 +654,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 
         public PullApplicationSettingInfoCollection GetApplicationList()
         {
-            return (PullApplicationSettingInfoCollection) mPullPrintServer.ApplicationSettingInfos;
+            return mPullPrintServer.ApplicationSettingInfos;
         }
     }
 }

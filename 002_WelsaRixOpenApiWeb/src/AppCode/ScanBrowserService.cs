@@ -235,7 +235,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 				#region Start Job Request
 
 				StartJobRequest request = new StartJobRequest();
-				request.ApplicationID = "FXCSTABrowser";
+				request.ApplicationID = this.mMfpApplicationId;
 				request.ApplicationNo = this.mScanServer.GetApplicationSettingInfo(e.Request.SessionID).No;
 				request.SessionID = e.Request.SessionID;
 				request.DisplayPreview = false;
@@ -406,7 +406,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 			ChangeStartKeyStatusRequest request
 				= new ChangeStartKeyStatusRequest();
 			request.ApplicationNo = mMfpApplicationNo;
-			request.ApplicationID = "FXCSTABrowser";
+			request.ApplicationID = this.mMfpApplicationId;
 			request.SessionID = sessionID;
 			// Lets the device's start key begin the job for this session.
 			request.AllowStartJob = true;
@@ -448,7 +448,7 @@ namespace WelsaRix.OpenApi.Web.AppCode
 					= new StartJobRequest();
 				// The caller supplies the application number for this job.
 				request.ApplicationNo = applicationNo;
-				request.ApplicationID = "FXCSTABrowser";
+				request.ApplicationID = this.mMfpApplicationId;
 				request.SessionID = sessionID;
 				request.DisplayPreview = false;
 
@@ -553,9 +553,9 @@ namespace WelsaRix.OpenApi.Web.AppCode
 		/// generates and send xml output
 		/// </summary>
 		public string GenerateXml(
-		string uid,//mfp device ip address
+		string uid,// the sender's user id
 		List<FxRecipient> recipients,
-		FxObject obj2,
+		FxObject faxObject,
 		AttachDoc selectedCP,
 		string jobTicketID,
 		string senderName,
@@ -589,16 +589,16 @@ namespace WelsaRix.OpenApi.Web.AppCode
 			// string rather than an exception.
 			try
 			{
-				MessageEmailNotify = obj2.MessageEmailNotify;
-				billCode = obj2.BillingCode;
-				MessageSchedule = obj2.MessageSchedule;
-				MessageTracking = obj2.MessageTracking;
-				NotifyOnFail = obj2.NotifyOnFail;
-				NotifyOnSucess = obj2.NotifyOnSucess;
-				onhold = obj2.IsOnHold;
-				subject = obj2.MessageSubject.ToString();
-				body = obj2.MessageNote.ToString();
-				MessagePriority = obj2.Priority;
+				MessageEmailNotify = faxObject.MessageEmailNotify;
+				billCode = faxObject.BillingCode;
+				MessageSchedule = faxObject.MessageSchedule;
+				MessageTracking = faxObject.MessageTracking;
+				NotifyOnFail = faxObject.NotifyOnFail;
+				NotifyOnSucess = faxObject.NotifyOnSucess;
+				onhold = faxObject.IsOnHold;
+				subject = faxObject.MessageSubject.ToString();
+				body = faxObject.MessageNote.ToString();
+				MessagePriority = faxObject.Priority;
 
 				//selected coverpage
 				if (selectedCP != null)
