@@ -35,7 +35,7 @@ namespace WelsaRix.OpenApi.Example
             string user = string.Empty, password = string.Empty; // the device's OpenAPI login: none set
             string dir = AppDomain.CurrentDomain.BaseDirectory;
 
-            // L1: a token from the FXC server, then a fax through FxFax.Send
+            // A token from the FXC server, then a fax through FxFax.Send
             OAuth.Response token = GetToken();
             Console.WriteLine("POST /token ({0}): {1} token {2}..., expires in {3} s", Settings["FxcUser"], token.TokenType, token.AccessToken.Substring(0, 8), token.ExpiresIn);
             var recipients = new List<FxRecipient> { new FxRecipient("Bob", "Beta Co", "5551234", "", "", false) };
@@ -44,14 +44,14 @@ namespace WelsaRix.OpenApi.Example
                 "", 50, "", false, false, false, true, true, documents, recipients, "EX-1");
             Console.WriteLine("FxFax.Send: message id " + messageId);
 
-            // L4: what the MFP is and which function versions it offers
+            // What the MFP is and which function versions it offers
             var mfp = new MFPConfig { Address = ip };
             mfp.QueryMFP();
             Console.WriteLine("MFPConfig.QueryMFP: {0} ({1}), MAC {2}, port {3} SSL {4}, Setup {5}.{6} (of {7}), Scan with Browser {8}.{9}",
                 mfp.Model, mfp.DisplayModel, mfp.MACAddress, mfp.Port, mfp.SSL, mfp.FunctionVersion.Setup.Major, mfp.FunctionVersion.Setup.Minor,
                 string.Join(" ", mfp.FunctionVersion.Setup.List.Select(v => v.ToString("0.00"))), mfp.FunctionVersion.ScanWithBrowser.Major, mfp.FunctionVersion.ScanWithBrowser.Minor);
 
-            // L3: setup operations, as a Scan Browser (4.0) application
+            // Setup operations, as a Scan Browser (4.0) application
             var setup = new SetupManager(ApplicationType.ScanBrowser, "4.0");
             var app = new AppConfig { Name = "WelsaRix Fax", ID = "FXCSTABrowser" };
             app.SetupFunctionVersion = mfp.FunctionVersion.Setup;

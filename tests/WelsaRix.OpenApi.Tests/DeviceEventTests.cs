@@ -12,7 +12,7 @@ using Xunit;
 namespace WelsaRix.OpenApi.Tests
 {
     /// <summary>
-    /// W9 and D1-D3: the listeners started through OAPIService, device events POSTed to them.
+    /// The web service and the device handlers: the listeners started through OAPIService, device events POSTed to them.
     /// </summary>
     public class DeviceEventTests : IDisposable
     {

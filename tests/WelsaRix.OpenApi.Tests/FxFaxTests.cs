@@ -11,7 +11,7 @@ using Xunit;
 
 namespace WelsaRix.OpenApi.Tests
 {
-    /// <summary>L1 FxFax.Send and L2 FxFax.GenerateXml.</summary>
+    /// <summary>FxFax.Send and FxFax.GenerateXml.</summary>
     public class FxFaxTests
     {
         private static List<FxRecipient> Recipients() => new List<FxRecipient>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WelsaRix.OpenApi.Tests
 {
-    /// <summary>FxFax.Send against the FXC replacement started by start.sh (L1 with a real token).</summary>
+    /// <summary>FxFax.Send against the FXC replacement started by start.sh, with a real token.</summary>
     public class FxcServerTests
     {
         public const string FxcUrl = "http://127.0.0.1:5080/";

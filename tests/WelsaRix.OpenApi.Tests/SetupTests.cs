@@ -10,7 +10,7 @@ using Xunit;
 
 namespace WelsaRix.OpenApi.Tests
 {
-    /// <summary>L3 SetupManager and L4 MFPConfig.QueryMFP against the SDK stand-in's device.</summary>
+    /// <summary>SetupManager and MFPConfig.QueryMFP against the SDK stand-in's device.</summary>
     public class SetupTests
     {
         private const string OtherAddress = "192.0.2.10";

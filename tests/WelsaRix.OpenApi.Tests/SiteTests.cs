@@ -10,7 +10,7 @@ using Xunit;
 namespace WelsaRix.OpenApi.Tests
 {
     /// <summary>
-    /// W1-W9 through the running site (./start.sh): the panel browser's pages over HTTP, the
+    /// The pages and the web service through the running site (./start.sh): the panel browser's pages over HTTP, the
     /// site's Scan Browser listener for the device's side.
     /// </summary>
     public class SiteTests : IDisposable
