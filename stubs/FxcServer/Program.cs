@@ -82,8 +82,8 @@ app.MapPost("/api/messages", async (HttpRequest req) =>
     catch (System.Text.Json.JsonException) { m = null; }
     if (m is not JsonObject) return Results.Json(new { message = "The request is invalid." }, statusCode: 400);
 
-    string S(JsonNode n, string k) => n?[k]?.ToString();
-    int? B(JsonNode n, string k) => n?[k] is JsonValue v && v.TryGetValue(out bool b) ? (b ? 1 : 0) : null;
+    string Text(JsonNode n, string k) => n?[k]?.ToString();
+    int? Flag(JsonNode n, string k) => n?[k] is JsonValue v && v.TryGetValue(out bool b) ? (b ? 1 : 0) : null;
     object V(object v) => v ?? DBNull.Value;
     await using var conn = await db.OpenConnectionAsync();
     await using var tx = await conn.BeginTransactionAsync();
@@ -95,17 +95,17 @@ app.MapPost("/api/messages", async (HttpRequest req) =>
     }
     var id = (long)await Run("INSERT INTO dbo.fxtb_Messages (xUserID, xSenderName, xSenderCompany, xSubject, xNote, xBillingCode, xPriority, " +
         "xScheduleDate, xPreview, xNotifyOnSuccess, xNotifyOnFailure) VALUES ($1, $2, $3, $4, $5, $6, $7, $8, $9::smallint, $10::smallint, $11::smallint) RETURNING xMessageID",
-        t.User, S(m, "senderName"), S(m, "senderCompany"), S(m, "subject"), S(m, "note"), S(m, "billingCode"),
-        m["priority"] is JsonValue p && p.TryGetValue(out int pr) ? pr : null, S(m, "scheduleDate"),
-        B(m, "preview"), B(m, "notifyOnSuccess"), B(m, "notifyOnFailure"));
+        t.User, Text(m, "senderName"), Text(m, "senderCompany"), Text(m, "subject"), Text(m, "note"), Text(m, "billingCode"),
+        m["priority"] is JsonValue p && p.TryGetValue(out int pr) ? pr : null, Text(m, "scheduleDate"),
+        Flag(m, "preview"), Flag(m, "notifyOnSuccess"), Flag(m, "notifyOnFailure"));
     foreach (var r in m["recipients"] as JsonArray ?? [])
         await Run("INSERT INTO dbo.fxtb_Message_Recipients (xMessageID, xIsRawFax, xAddress, xCompany, xName, xNotifyAddress) VALUES ($1, $2::smallint, $3, $4, $5, $6)",
-            id, B(r, "isRawFax"), S(r, "address"), S(r, "company"), S(r, "name"), S(r, "notifyAddress"));
+            id, Flag(r, "isRawFax"), Text(r, "address"), Text(r, "company"), Text(r, "name"), Text(r, "notifyAddress"));
     foreach (var d in m["documents"] as JsonArray ?? [])
         await Run("INSERT INTO dbo.fxtb_Message_Documents (xMessageID, xName, xPath, xIsMerge) VALUES ($1, $2, $3, $4::smallint)",
-            id, S(d, "name"), S(d, "path"), B(d, "isMerge"));
-    foreach (var k in m["trackings"] as JsonArray ?? [])
-        await Run("INSERT INTO dbo.fxtb_Message_Trackings (xMessageID, xLabel, xValue) VALUES ($1, $2, $3)", id, S(k, "label"), S(k, "value"));
+            id, Text(d, "name"), Text(d, "path"), Flag(d, "isMerge"));
+    foreach (var tracking in m["trackings"] as JsonArray ?? [])
+        await Run("INSERT INTO dbo.fxtb_Message_Trackings (xMessageID, xLabel, xValue) VALUES ($1, $2, $3)", id, Text(tracking, "label"), Text(tracking, "value"));
     await tx.CommitAsync();
     Console.WriteLine($"rest: message {id} stored for user {t.User}");
     return Results.Json(new { messageID = id.ToString() });

@@ -30,8 +30,8 @@ namespace WelsaRix.OpenApi.Tests
         public static void SetAppSetting(string key, string value)
         {
             object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            var configuration = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (configuration == null)
+            var configurationProperty = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (configurationProperty == null)
             {
                 // System.Web's configuration took over (a SOAP call in this process): it keeps one
                 // read-only appSettings collection.
@@ -40,7 +40,7 @@ namespace WelsaRix.OpenApi.Tests
                 settings[key] = value;
                 return;
             }
-            var config = (Configuration)configuration.GetValue(system);
+            var config = (Configuration)configurationProperty.GetValue(system);
             config.AppSettings.Settings.Remove(key);
             config.AppSettings.Settings.Add(key, value);
         }

@@ -67,7 +67,7 @@ namespace KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary
             bool supported = false;
             int type, major, minor;
             if (functionVersion == null || !int.TryParse(functionVersion.Major, out major) || !int.TryParse(functionVersion.Minor, out minor)) return false;
-            if (!int.TryParse(functionVersion.ApplicationType, out type)) type = 6;
+            if (!int.TryParse(functionVersion.ApplicationType, out type)) type = (int)CommonLibrary.Facade.ApplicationType.Setup;
             DeviceNackException refusal = Device.Run(ip, "IsSupportedFunctionVersion", functionVersion, false, null, d =>
                 supported = d.Functions.Exists(f => f.Type == type && f.Major == major && f.Minor == minor));
             return refusal == null && supported;
