@@ -2,7 +2,7 @@
 # Starts the WelsaRix OpenAPI connector on this machine (loopback only):
 #   1. the FXC replacement (stubs/FxcServer/start.sh: TDS on 127.0.0.1:14330, SOAP/REST on :5080),
 #   2. builds the solution (dotnet build WelsaRix.slnx; skipped with --no-build),
-#   3. the web application 002_WelsaRixOpenApiWeb/src under Debian's fastcgi-mono-server4
+#   3. the web application WelsaRix.OpenApi.Web/src under Debian's fastcgi-mono-server4
 #      (MONO_IOMAP=all) behind a separate Debian nginx at http://127.0.0.1:8080/OAPI/.
 # Usage: ./start.sh [--no-build]   start (again: a running instance is stopped first)
 #        ./start.sh stop           stop
@@ -12,7 +12,7 @@
 set -e
 
 ROOT="$(cd "$(dirname "$0")" && pwd)"
-WEBROOT="$ROOT/002_WelsaRixOpenApiWeb/src"
+WEBROOT="$ROOT/WelsaRix.OpenApi.Web/src"
 FXC="$ROOT/stubs/FxcServer/start.sh"
 BASE=/tmp/welsarix
 LOG="$BASE/log"
@@ -89,7 +89,7 @@ done
 sed -e "s|@RUN@|$RUN|g" -e "s|@LOG@|$LOG|g" -e "s|@WEBROOT@|$WEBROOT|g" \
     -e "s|@PORT@|$PORT|g" -e "s|@FCGI_PORT@|$FCGI_PORT|g" \
     -e "/@REWRITES@/{r $REWRITES" -e "d}" \
-    "$ROOT/002_WelsaRixOpenApiWeb/nginx.conf" >"$RUN/nginx.conf"
+    "$ROOT/WelsaRix.OpenApi.Web/nginx.conf" >"$RUN/nginx.conf"
 if ! nginx -c "$RUN/nginx.conf" -p "$RUN" 2>>"$LOG/nginx-error.log"; then
     tail -n 5 "$LOG/nginx-error.log"
     echo "nginx did not start; see $LOG/nginx-error.log"

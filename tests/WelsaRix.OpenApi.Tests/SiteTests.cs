@@ -18,7 +18,7 @@ namespace WelsaRix.OpenApi.Tests
         private const string Service = PanelBrowser.Site + "OAPI37/WebServices/OAPIService.asmx/";
         private const string FaxDir = "/tmp/welsarix/fax";
         private const string FtpAndSsl = "&ftpAddress=127.0.0.1&ftpPort=21&ftpDirectory=%2F&ftpUsername=u&ftpPassword=p&useAnonymous=true&useProxy=false&usePassive=true&useSsl=false";
-        private static readonly string SiteLog = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../002_WelsaRixOpenApiWeb/src/Log"));
+        private static readonly string SiteLog = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../WelsaRix.OpenApi.Web/src/Log"));
         private readonly string session = "W" + Guid.NewGuid().ToString("N").Substring(0, 10);
         private readonly int scanPort = TestConfig.FreePort();
 
