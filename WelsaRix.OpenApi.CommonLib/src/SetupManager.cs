@@ -593,7 +593,7 @@ namespace WelsaRix.OpenApi.CommonLib
 
                 deviceSetting.SendSetting = new DeviceCommunicationSettingNS.SendSetting();
                 deviceSetting.SendSetting.Ssl = this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.Ssl;
-                deviceSetting.SendSetting.Port = (int)this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.PortNo;
+                deviceSetting.SendSetting.Port = this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.PortNo;
                 deviceSetting.SendSetting.Timeout = 5000;
                 deviceSetting.SendSetting.OpenAPIAuthentication = new DeviceCommunicationSettingNS.OpenAPIAuthentication();
                 deviceSetting.SendSetting.OpenAPIAuthentication.UserName = openApiUserName;
@@ -693,7 +693,7 @@ namespace WelsaRix.OpenApi.CommonLib
                 //communication setting with device
                 manager.InitDeviceCommunicationSetting(
                     this.mSetupVersion,
-                    (int)this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.PortNo,
+                    this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.PortNo,
                     10000,
                     this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.Ssl,
                     openApiUserName,
@@ -1041,7 +1041,7 @@ namespace WelsaRix.OpenApi.CommonLib
                 deviceSetting.SendSetting = new KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.DeviceCommunicationSettingNS.SendSetting();
                 deviceSetting.SendSetting.Timeout = 30000;
                 deviceSetting.SendSetting.Ssl = this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.Ssl;
-                deviceSetting.SendSetting.Port = (int)this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.PortNo;
+                deviceSetting.SendSetting.Port = this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.PortNo;
 
                 deviceSetting.SendSetting.OpenAPIVersion = new KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.DeviceCommunicationSettingNS.OpenAPIVersion();
                 deviceSetting.SendSetting.OpenAPIVersion.ProtocolVersion = new KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.DeviceCommunicationSettingNS.ProtocolVersion();
@@ -1156,7 +1156,7 @@ namespace WelsaRix.OpenApi.CommonLib
                 deviceSetting.SendSetting = new KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.DeviceCommunicationSettingNS.SendSetting();
                 deviceSetting.SendSetting.Timeout = 30000;
                 deviceSetting.SendSetting.Ssl = this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.Ssl;
-                deviceSetting.SendSetting.Port = (int)this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.PortNo;
+                deviceSetting.SendSetting.Port = this.mDeviceDescriptionList[ipAddress].Configuration.OpenApiConfiguration.PortNo;
                 deviceSetting.SendSetting.SslProtocolType = KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.DeviceCommunicationSettingNS.SslProtocolType.TLSv1;
                 deviceSetting.SendSetting.OpenAPIVersion = new KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.DeviceCommunicationSettingNS.OpenAPIVersion();
                 deviceSetting.SendSetting.OpenAPIVersion.ProtocolVersion = new KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.DeviceCommunicationSettingNS.ProtocolVersion();
