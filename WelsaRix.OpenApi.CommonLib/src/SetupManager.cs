@@ -1474,7 +1474,7 @@ namespace WelsaRix.OpenApi.CommonLib
                 }
                 else
                 {
-                    if (manager.DeleteBrowserCertificate((long)certificateID) == ConnectionResult.Normal)
+                    if (manager.DeleteBrowserCertificate(certificateID) == ConnectionResult.Normal)
                     {
                         info.Result = true;
                     }
